@@ -203,11 +203,14 @@ namespace PasswordDB
         }
 
         /// <summary>
-        /// Cell as raw bytes, one char per byte.
+        /// Cell as raw bytes, one char per byte; null for a cell that holds Base64, so that a
+        /// caller can read data stored either way.
         /// </summary>
         public byte[] GetValueAsByteArray(int iColumn, int iRow)
         {
             string sValue = GetValue(iColumn, iRow);
+            if (sValue != "" && IsBase64(sValue))
+                return null;
             byte[] baData = new byte[sValue.Length];
             for (int i = 0; i < sValue.Length; i++)
                 baData[i] = (byte)sValue[i];
@@ -227,14 +230,21 @@ namespace PasswordDB
         /// </summary>
         public byte[] GetValueAsByteArrayBase64(int iColumn, int iRow)
         {
-            try
-            {
-                return Convert.FromBase64String(GetValue(iColumn, iRow));
-            }
-            catch (FormatException)
-            {
+            string sValue = GetValue(iColumn, iRow);
+            if (!IsBase64(sValue))
                 return null;
-            }
+            return Convert.FromBase64String(sValue);
+        }
+
+        /// <summary>
+        /// True for text as Convert.ToBase64String writes it: whole groups of four characters of
+        /// the Base64 alphabet, with at most two "=" at the end and no white space.
+        /// </summary>
+        private static bool IsBase64(string sValue)
+        {
+            string sTrimmed = sValue.TrimEnd('=');
+            return sValue.Length % 4 == 0 && sValue.Length - sTrimmed.Length <= 2 &&
+                sTrimmed.All(c => (c >= 'A' && c <= 'Z') || (c >= 'a' && c <= 'z') || (c >= '0' && c <= '9') || c == '+' || c == '/');
         }
 
         public bool SetValueAsByteArrayBase64(int iColumn, int iRow, byte[] baData)

@@ -12,7 +12,7 @@ namespace PasswordDB
         public static string TREEDATA_MONTH_STRING = "%MM";
         public static string TREEDATA_DAY_STRING = "%DD";
         public static string TREEDATA_HOUR_STRING = "%HH";
-        public static string TREEDATA_MINUTE_STRING = "%MM";
+        public static string TREEDATA_MINUTE_STRING = "%NN";
         public static string TREEDATA_SECOND_STRING = "%SS";
 
         public string Name { get; set; }
@@ -68,7 +68,7 @@ namespace PasswordDB
             sReplaced = sReplaced.Replace(TREEDATA_YEAR_STRING_SHORT, DateTime.Now.ToString("yy"));
             sReplaced = sReplaced.Replace(TREEDATA_MONTH_STRING, DateTime.Now.ToString("MM"));
             sReplaced = sReplaced.Replace(TREEDATA_DAY_STRING, DateTime.Now.ToString("dd"));
-            sReplaced = sReplaced.Replace(TREEDATA_HOUR_STRING, DateTime.Now.ToString("hh"));
+            sReplaced = sReplaced.Replace(TREEDATA_HOUR_STRING, DateTime.Now.ToString("HH"));
             sReplaced = sReplaced.Replace(TREEDATA_MINUTE_STRING, DateTime.Now.ToString("mm"));
             sReplaced = sReplaced.Replace(TREEDATA_SECOND_STRING, DateTime.Now.ToString("ss"));
             return sReplaced;

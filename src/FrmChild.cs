@@ -107,6 +107,14 @@ namespace PasswordDB
             return m_sFileName;
         }
 
+        /// <summary>
+        /// The safe's password, null while it has none.
+        /// </summary>
+        public string GetPassword()
+        {
+            return m_sPassword;
+        }
+
         public void NewTree()
         {
             m_tTree.NewTree();

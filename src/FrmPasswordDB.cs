@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace PasswordDB
@@ -8,7 +10,7 @@ namespace PasswordDB
     /// <summary>
     /// Main window: the container of the open safes (FrmChild) and their menus.
     /// </summary>
-    public class FrmPasswordDB : Form
+    public class FrmPasswordDB : Form, IMessageFilter
     {
         public static string PASSDB_FILEEXTENSION = ".apw";
         public static string PASSDB_LANGUAGEFILE = "Language.ini";
@@ -16,6 +18,23 @@ namespace PasswordDB
         ClassMutex m_tMutex;
         ClassOptions m_tOptions;
         ClassInit m_tLanguage;
+
+        /// <summary>
+        /// The font when the options set none.
+        /// </summary>
+        Font m_tDefaultFont;
+
+        /// <summary>
+        /// The safes hidden by the lock, and the time of the last key or mouse input.
+        /// </summary>
+        List<FrmChild> m_tlLockedChildren = new List<FrmChild>();
+        DateTime m_tLastInput = DateTime.Now;
+        bool m_bUnlocking;
+
+        /// <summary>
+        /// Set by File > Exit, so that closing does not go to the tray.
+        /// </summary>
+        bool m_bExit;
 
         string m_sMWrongPassword;
         string m_sMOpenFailed;
@@ -36,6 +55,14 @@ namespace PasswordDB
         private ToolStripMenuItem MenAddKey;
         private ToolStripMenuItem MenAddTable;
         private ToolStripMenuItem MenDelete;
+        private ToolStripMenuItem MenExtras;
+        private ToolStripMenuItem MenOptions;
+        private ToolStripMenuItem MenLock;
+        private ToolStrip TlsMain;
+        private StatusStrip StsMain;
+        private ToolStripStatusLabel StsFile;
+        private NotifyIcon NtiTray;
+        private Timer TmrLock;
         private OpenFileDialog OpdFile;
 
         public FrmPasswordDB(ClassMutex tMutex)
@@ -54,11 +81,10 @@ namespace PasswordDB
             m_tLanguage = new ClassInit(false, m_tOptions.m_sCharsetInternal);
             m_tLanguage.LoadFromFile(m_tOptions.m_sAppDir + PASSDB_LANGUAGEFILE, false);
 
-            if (m_tOptions.m_bUseFontSettings)
-                Font = new Font(m_tOptions.m_sFontName, m_tOptions.m_fFontSize);
-            MenMain.Font = SystemFonts.MenuFont;
-            m_tOptions.m_tFormColors.AssignColorsToForm(this);
+            m_tDefaultFont = Font;
             SetLanguage();
+            ApplyOptions(m_tOptions.m_bBase64Strings, m_tOptions.GetCharsetEncodingName(m_tOptions.m_sCharset));
+            Application.AddMessageFilter(this);
         }
 
         public ClassOptions GetOptions()
@@ -134,6 +160,171 @@ namespace PasswordDB
         }
         #endregion
 
+        #region options
+        /// <summary>
+        /// Makes the settings take effect in the window and in every open safe. The open safes
+        /// take the storage modes and the charset; their attached files are stored anew when
+        /// Base64 changed, their tables when the charset changed.
+        /// </summary>
+        public void ApplyOptions(bool bOldBase64Strings, string sOldCharset)
+        {
+            string sCharset = m_tOptions.GetCharsetEncodingName(m_tOptions.m_sCharset);
+
+            Font = m_tOptions.m_bUseFontSettings ? new Font(m_tOptions.m_sFontName, m_tOptions.m_fFontSize) : m_tDefaultFont;
+            MenMain.Font = SystemFonts.MenuFont;
+            TlsMain.Visible = m_tOptions.m_bShowButtons;
+            TlsMain.ImageScalingSize = m_tOptions.m_bSmallIcons ? new Size(16, 16) : new Size(24, 24);
+            StsMain.Visible = m_tOptions.m_bShowStatusBar;
+            NtiTray.Visible = m_tOptions.m_bShowTrayIcon;
+            m_tOptions.m_tFormColors.AssignColorsToForm(this);
+            foreach (Form tForm in MdiChildren)
+            {
+                FrmChild tChild = (FrmChild)tForm;
+                ClassTree tTree = tChild.GetTree();
+                tTree.SetBinarySaveMode(m_tOptions.m_bBinarySaving);
+                if (bOldBase64Strings != m_tOptions.m_bBase64Strings)
+                {
+                    tTree.SetBase64StringsMode(m_tOptions.m_bBase64Strings);
+                    tTree.UpdateAllDataEntries();
+                }
+                if (sOldCharset != sCharset)
+                {
+                    // The tables are read in the old charset before the tree takes the new one.
+                    tTree.ConvertAllTableCharsets(sCharset);
+                    tTree.SetCharset(sCharset);
+                }
+                tChild.Font = Font;
+                m_tOptions.m_tFormColors.AssignColorsToForm(tChild);
+                tChild.ApplyOptions();
+            }
+        }
+
+        /// <summary>
+        /// Options dialog; on OK the settings are stored, written to the INI file and take effect.
+        /// </summary>
+        private void MenOptions_Click(object sender, EventArgs e)
+        {
+            FrmOptions tDlg = new FrmOptions(Font, m_tLanguage, ref m_tOptions);
+            bool bBase64Strings = m_tOptions.m_bBase64Strings;
+            string sCharset = m_tOptions.GetCharsetEncodingName(m_tOptions.m_sCharset);
+
+            if (tDlg.ShowDialog() != DialogResult.OK)
+                return;
+            tDlg.StoreOptions();
+            m_tOptions.SaveIniFile(m_tOptions.m_sIniFile);
+            ApplyOptions(bBase64Strings, sCharset);
+        }
+        #endregion
+
+        #region lock and tray
+        /// <summary>
+        /// Notes each key and mouse input; the first key or click after a lock unlocks.
+        /// </summary>
+        public bool PreFilterMessage(ref Message m)
+        {
+            const int WM_KEYDOWN = 0x100, WM_MOUSEMOVE = 0x200, WM_LBUTTONDOWN = 0x201, WM_RBUTTONDOWN = 0x204;
+            if (m.Msg == WM_KEYDOWN || m.Msg == WM_MOUSEMOVE || m.Msg == WM_LBUTTONDOWN || m.Msg == WM_RBUTTONDOWN)
+            {
+                m_tLastInput = DateTime.Now;
+                if (m.Msg != WM_MOUSEMOVE && m_tlLockedChildren.Count > 0 && Visible && !m_bUnlocking)
+                {
+                    m_bUnlocking = true;
+                    BeginInvoke(new MethodInvoker(Unlock));
+                }
+            }
+            return false;
+        }
+
+        private void TmrLock_Tick(object sender, EventArgs e)
+        {
+            if (m_tOptions.m_bLockProgram && (DateTime.Now - m_tLastInput).TotalMilliseconds >= m_tOptions.m_iLockInterval &&
+                MdiChildren.Any(f => f.Visible))
+                Lock();
+        }
+
+        /// <summary>
+        /// Hides every safe window; the clipboard is cleared when the options say so.
+        /// </summary>
+        public void Lock()
+        {
+            foreach (Form tForm in MdiChildren)
+            {
+                if (tForm.Visible)
+                {
+                    tForm.Hide();
+                    m_tlLockedChildren.Add((FrmChild)tForm);
+                }
+            }
+            if (m_tOptions.m_bLockProgramClearClipboard)
+                Clipboard.Clear();
+        }
+
+        /// <summary>
+        /// Asks for the password of each locked safe and shows it again when it matches.
+        /// </summary>
+        private void Unlock()
+        {
+            foreach (FrmChild tChild in m_tlLockedChildren.ToArray())
+            {
+                string sPassword = null;
+                // A safe that has no password yet is shown without asking.
+                if (tChild.GetPassword() != null)
+                {
+                    FrmPassword tDlg = new FrmPassword(Font, m_tLanguage, m_tOptions);
+                    tDlg.SetTitle(tChild.GetFileName());
+                    if (tDlg.ShowDialog() != DialogResult.OK)
+                        break;
+                    sPassword = tDlg.GetPassword();
+                }
+                if (!UnlockChild(tChild, sPassword))
+                    ShowMessage(m_sMWrongPassword, FrmMessageBox.MessageBoxType.MBT_ERROR);
+            }
+            m_tLastInput = DateTime.Now;
+            m_bUnlocking = false;
+        }
+
+        /// <summary>
+        /// Shows a locked safe again when the password is its own.
+        /// </summary>
+        public bool UnlockChild(FrmChild tChild, string sPassword)
+        {
+            if (!m_tlLockedChildren.Contains(tChild) || tChild.GetPassword() != sPassword)
+                return false;
+            m_tlLockedChildren.Remove(tChild);
+            tChild.Show();
+            return true;
+        }
+
+        private void SendToTray()
+        {
+            Hide();
+            if (m_tOptions.m_bLockOnTray)
+                Lock();
+        }
+
+        private void NtiTray_Click(object sender, EventArgs e)
+        {
+            Show();
+            WindowState = FormWindowState.Normal;
+            Activate();
+        }
+
+        private void FrmPasswordDB_Resize(object sender, EventArgs e)
+        {
+            if (WindowState == FormWindowState.Minimized && m_tOptions.m_bShowTrayIcon)
+                SendToTray();
+        }
+
+        private void FrmPasswordDB_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (!m_bExit && e.CloseReason == CloseReason.UserClosing && m_tOptions.m_bShowTrayIcon && m_tOptions.m_bSendToTrayOnClose)
+            {
+                e.Cancel = true;
+                SendToTray();
+            }
+        }
+        #endregion
+
         #region events
         /// <summary>
         /// Opens the files of the command line, else the startup file.
@@ -144,10 +335,19 @@ namespace PasswordDB
                 OpenSafe(m_tOptions.m_saArgs[i]);
             if (m_tOptions.m_saArgs.Length <= 1 && m_tOptions.m_sStartupFile != "" && File.Exists(m_tOptions.m_sStartupFile))
                 OpenSafe(m_tOptions.m_sStartupFile);
+            if (m_tOptions.m_bShowTrayIcon && m_tOptions.m_bSendToTrayOnStartup)
+                SendToTray();
+        }
+
+        private void FrmPasswordDB_MdiChildActivate(object sender, EventArgs e)
+        {
+            StsFile.Text = GetActiveChild() != null ? GetActiveChild().GetFileName() : "";
         }
 
         private void FrmPasswordDB_FormClosed(object sender, FormClosedEventArgs e)
         {
+            Application.RemoveMessageFilter(this);
+            NtiTray.Visible = false;
             m_tMutex.FreeMutex();
         }
 
@@ -188,7 +388,14 @@ namespace PasswordDB
 
         private void MenExit_Click(object sender, EventArgs e)
         {
+            m_bExit = true;
             Close();
+            m_bExit = false;
+        }
+
+        private void MenLock_Click(object sender, EventArgs e)
+        {
+            Lock();
         }
 
         private void MenAdd_Click(object sender, EventArgs e)
@@ -230,11 +437,29 @@ namespace PasswordDB
             MenAddKey.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAddKey", "Add key");
             MenAddTable.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAddTable", "Add table");
             MenDelete.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenDelete", "Delete");
+            MenExtras.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenExtras", "E&xtras");
+            MenOptions.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenOptions", "Options...");
+            MenLock.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenLock", "Lock");
+            NtiTray.Text = Text;
+            foreach (ToolStripItem tButton in TlsMain.Items)
+                tButton.ToolTipText = ((ToolStripMenuItem)tButton.Tag).Text.Replace("&", "").Replace("...", "");
             OpdFile.Filter = m_tLanguage.EntryGetString("FrmPasswordDB.OpdFile", "Password DB(*.apw)|*.apw|(*.*)|*.*");
 
             m_sMWrongPassword = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMWrongPassword", "Wrong password!");
             m_sMOpenFailed = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMOpenFailed", "The file could not be opened: it is no safe, or it is damaged.");
             m_sMCorrected = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMCorrected", "The safe held items with faulty paths; they were corrected.");
+        }
+
+        /// <summary>
+        /// A toolbar button that does what its menu item does.
+        /// </summary>
+        private ToolStripButton NewButton(Bitmap tImage, ToolStripMenuItem tMenuItem)
+        {
+            ToolStripButton tButton = new ToolStripButton(tImage);
+            tButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            tButton.Tag = tMenuItem;
+            tButton.Click += (sender, e) => tMenuItem.PerformClick();
+            return tButton;
         }
 
         private ToolStripMenuItem NewMenuItem(string sName, Keys eShortcut, EventHandler tClick)
@@ -264,11 +489,19 @@ namespace PasswordDB
             this.MenAddKey = NewMenuItem("MenAddKey", Keys.None, this.MenAdd_Click);
             this.MenAddTable = NewMenuItem("MenAddTable", Keys.None, this.MenAdd_Click);
             this.MenDelete = NewMenuItem("MenDelete", Keys.None, this.MenDelete_Click);
+            this.MenExtras = NewMenuItem("MenExtras", Keys.None, null);
+            this.MenOptions = NewMenuItem("MenOptions", Keys.None, this.MenOptions_Click);
+            this.MenLock = NewMenuItem("MenLock", Keys.Control | Keys.L, this.MenLock_Click);
+            this.TlsMain = new ToolStrip();
+            this.StsMain = new StatusStrip();
+            this.StsFile = new ToolStripStatusLabel();
+            this.NtiTray = new NotifyIcon();
+            this.TmrLock = new Timer();
             this.OpdFile = new OpenFileDialog();
             this.MenMain.SuspendLayout();
             this.SuspendLayout();
 
-            this.MenMain.Items.AddRange(new ToolStripItem[] { this.MenFile, this.MenEdit });
+            this.MenMain.Items.AddRange(new ToolStripItem[] { this.MenFile, this.MenEdit, this.MenExtras });
             this.MenMain.Name = "MenMain";
             this.MenFile.DropDownItems.AddRange(new ToolStripItem[] {
                 this.MenNew, this.MenOpen, this.MenSave, this.MenSaveAs, this.MenClose, new ToolStripSeparator(), this.MenExit });
@@ -276,17 +509,41 @@ namespace PasswordDB
             this.MenEdit.DropDownItems.AddRange(new ToolStripItem[] {
                 this.MenAddFolder, this.MenAddSubfolder, this.MenAddEntry, this.MenAddKey, this.MenAddTable, new ToolStripSeparator(), this.MenDelete });
             this.MenEdit.DropDownOpening += new EventHandler(this.MenEdit_DropDownOpening);
+            this.MenExtras.DropDownItems.AddRange(new ToolStripItem[] { this.MenOptions, this.MenLock });
+
+            this.TlsMain.Name = "TlsMain";
+            this.TlsMain.Items.AddRange(new ToolStripItem[] {
+                NewButton(Properties.Resources.btn_new, this.MenNew), NewButton(Properties.Resources.btn_open, this.MenOpen),
+                NewButton(Properties.Resources.btn_save, this.MenSave), NewButton(Properties.Resources.btn_add_folder, this.MenAddFolder),
+                NewButton(Properties.Resources.btn_add_subfolder, this.MenAddSubfolder), NewButton(Properties.Resources.btn_add_entry, this.MenAddEntry),
+                NewButton(Properties.Resources.btn_add_key, this.MenAddKey), NewButton(Properties.Resources.btn_add_table, this.MenAddTable),
+                NewButton(Properties.Resources.btn_delete, this.MenDelete), NewButton(Properties.Resources.btn_options, this.MenOptions) });
+
+            this.StsMain.Name = "StsMain";
+            this.StsMain.Items.Add(this.StsFile);
+
+            this.NtiTray.Icon = Icon.FromHandle(Properties.Resources.PasswordDBIcon.GetHicon());
+            this.NtiTray.Click += new EventHandler(this.NtiTray_Click);
+
+            this.TmrLock.Interval = 1000;
+            this.TmrLock.Enabled = true;
+            this.TmrLock.Tick += new EventHandler(this.TmrLock_Tick);
 
             this.AutoScaleDimensions = new SizeF(96F, 96F);
             this.AutoScaleMode = AutoScaleMode.Dpi;
             this.ClientSize = new Size(900, 600);
+            this.Controls.Add(this.TlsMain);
             this.Controls.Add(this.MenMain);
+            this.Controls.Add(this.StsMain);
             this.Font = new Font("Microsoft Sans Serif", 9F);
             this.IsMdiContainer = true;
             this.MainMenuStrip = this.MenMain;
             this.Name = "FrmPasswordDB";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Shown += new EventHandler(this.FrmPasswordDB_Shown);
+            this.Resize += new EventHandler(this.FrmPasswordDB_Resize);
+            this.MdiChildActivate += new EventHandler(this.FrmPasswordDB_MdiChildActivate);
+            this.FormClosing += new FormClosingEventHandler(this.FrmPasswordDB_FormClosing);
             this.FormClosed += new FormClosedEventHandler(this.FrmPasswordDB_FormClosed);
             this.MenMain.ResumeLayout(false);
             this.MenMain.PerformLayout();

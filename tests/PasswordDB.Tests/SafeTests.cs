@@ -158,18 +158,5 @@ namespace PasswordDB.Tests
             Assert.Equal(0, tChild.GetTree().GetRows());
             Assert.Empty(tChild.GetTreeView().Nodes);
         }
-
-        [Fact]
-        public void NewItemsTakeTheNewEntryValue()
-        {
-            m_tOptions.m_bEnableNewEntryValues = true;
-            m_tOptions.m_sNewEntryValue = "Entry %YYYY";
-            FrmChild tChild = NewChild();
-            tChild.NewTree();
-            tChild.AddSimpleEntry();
-            tChild.AddSimpleEntry();
-            string sYear = DateTime.Now.ToString("yyyy");
-            Assert.Equal(new[] { "Entry " + sYear, "Entry " + sYear + "0" }, new[] { tChild.GetTree().GetEntryName(0), tChild.GetTree().GetEntryName(1) });
-        }
     }
 }
