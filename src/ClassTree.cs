@@ -1721,7 +1721,8 @@ namespace PasswordDB
     /// </summary>
     public bool AddFileToTreeViewEnd(string sFolder, string sFileName, ref ClassTreeData tNodeData)
     {
-      AddFile(sFolder, sFileName, false);
+      if (!AddFile(sFolder, sFileName, false))
+        return false;
       tNodeData.RowIndex = GetRows() - 1;
       return true;
     } // public bool AddFileToTreeViewEnd(string sFolder, string sFileName, ref ClassTreeData tNodeData)

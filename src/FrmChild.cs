@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -30,6 +32,11 @@ namespace PasswordDB
         string m_sPassword;
 
         /// <summary>
+        /// Attached files written out to be opened; deleted when the safe closes.
+        /// </summary>
+        List<string> m_slTemporaryFiles = new List<string>();
+
+        /// <summary>
         /// Set while the fields are filled, so that their change events do not write back.
         /// </summary>
         bool m_bLoading;
@@ -46,6 +53,8 @@ namespace PasswordDB
         string m_sMNewEntry;
         string m_sMNewKey;
         string m_sMNewTable;
+        string m_sMBytes;
+        string m_sMFileFailed;
 
         private SplitContainer SplMain;
         private TreeView TrvTree;
@@ -60,6 +69,8 @@ namespace PasswordDB
         private Button BtnPassword;
         private Label LblComment;
         private RichTextBox EdtComment;
+        private Label LblFileInfo;
+        private PictureBox PicPreview;
         private Label LblDates;
         private SaveFileDialog SvdFile;
 
@@ -281,6 +292,118 @@ namespace PasswordDB
             RefreshTree(null);
         }
 
+        #region attached files
+        /// <summary>
+        /// Attaches a file under its name; says so when it cannot be read.
+        /// </summary>
+        public bool AddFile(string sFileName)
+        {
+            ClassTreeData tNodeData = m_tTree.AddFileToTreeViewBegin(Path.GetFileName(sFileName), sFileName, true);
+            if (!m_tTree.AddFileToTreeViewEnd(tNodeData.Folder, sFileName, ref tNodeData))
+            {
+                TrvTree.SelectedNode.Remove();
+                new FrmMessageBox(Font, m_tLanguage, m_tOptions, this, true).DoMessageBox(m_sMFileFailed, FrmMessageBox.MessageBoxType.MBT_ERROR);
+                ShowSelectedItem();
+                return false;
+            }
+            ItemAdded();
+            return true;
+        }
+
+        /// <summary>
+        /// The row of the selected attached file, or -1.
+        /// </summary>
+        public int GetSelectedFileRow()
+        {
+            int iRow = GetSelectedRow();
+            return iRow >= 0 && m_tTree.GetImageIndex(iRow) == ClassTree.TREE_ICONINDEX_FILE ? iRow : -1;
+        }
+
+        /// <summary>
+        /// Saves the selected attached file as it went in.
+        /// </summary>
+        public bool SaveAttachedFile(string sFileName)
+        {
+            int iRow = GetSelectedFileRow();
+            return iRow >= 0 && m_tTree.GetDataAsFile(iRow, sFileName);
+        }
+
+        /// <summary>
+        /// Writes the selected attached file to a temporary file, kept until the safe closes.
+        /// </summary>
+        /// <returns>the file, or null</returns>
+        public string WriteTemporaryFile()
+        {
+            int iRow = GetSelectedFileRow();
+            if (iRow < 0)
+                return null;
+            string sFolder = Path.Combine(Path.GetTempPath(), "PasswordDB_" + Guid.NewGuid().ToString("N"));
+            string sFile = Path.Combine(sFolder, m_tTree.GetFileName(iRow));
+            Directory.CreateDirectory(sFolder);
+            m_slTemporaryFiles.Add(sFile);
+            if (!m_tTree.GetDataAsFile(iRow, sFile))
+                return null;
+            return sFile;
+        }
+
+        /// <summary>
+        /// Opens the selected attached file with the program that the system gives its type.
+        /// </summary>
+        public void OpenAttachedFile()
+        {
+            string sFile = WriteTemporaryFile();
+            try
+            {
+                if (sFile != null)
+                    Process.Start(new ProcessStartInfo(sFile) { UseShellExecute = true });
+            }
+            catch (Exception)
+            {
+                sFile = null;
+            }
+            if (sFile == null)
+                new FrmMessageBox(Font, m_tLanguage, m_tOptions, this, true).DoMessageBox(m_sMFileFailed, FrmMessageBox.MessageBoxType.MBT_ERROR);
+        }
+
+        /// <summary>
+        /// Deletes the temporary files, overwriting them first when the options say so.
+        /// </summary>
+        private void FrmChild_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            foreach (string sFile in m_slTemporaryFiles)
+            {
+                try
+                {
+                    if (m_tOptions.m_bShredTemporaryFiles && File.Exists(sFile))
+                        File.WriteAllBytes(sFile, new byte[new FileInfo(sFile).Length]);
+                    File.Delete(sFile);
+                    Directory.Delete(Path.GetDirectoryName(sFile));
+                }
+                catch (Exception)
+                {
+                    // a file still open in its program stays
+                }
+            }
+        }
+
+        /// <summary>
+        /// The picture of an attached file, or null when it is none.
+        /// </summary>
+        private Image GetPicture(int iRow)
+        {
+            try
+            {
+                using (MemoryStream tStream = new MemoryStream(m_tTree.GetData(iRow)))
+                using (Image tImage = Image.FromStream(tStream))
+                    return new Bitmap(tImage);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+        #endregion
+
         /// <summary>
         /// Renames the selected item to the text of the name field; refused when the name is
         /// taken.
@@ -327,6 +450,17 @@ namespace PasswordDB
                 LblComment.Text = m_sMText;
                 EdtComment.Text = iRow >= 0 ? m_tTree.GetUser(iRow) : "";
             }
+            bool bFile = iRow >= 0 && m_tTree.GetImageIndex(iRow) == ClassTree.TREE_ICONINDEX_FILE;
+            LblFileInfo.Visible = bFile;
+            LblFileInfo.Text = bFile ? m_tTree.GetFileName(iRow) + " - " + m_tTree.GetFileLength(iRow) + " " + m_sMBytes : "";
+            if (PicPreview.Image != null)
+                PicPreview.Image.Dispose();
+            PicPreview.Image = bFile && m_tOptions.m_bEnableImagePreview ? GetPicture(iRow) : null;
+            PicPreview.Visible = PicPreview.Image != null;
+            // The picture takes the lower part of the text box's room.
+            PicPreview.Top = LblDates.Top - 8 - PicPreview.Height;
+            EdtComment.Height = (PicPreview.Visible ? PicPreview.Top : LblDates.Top) - 8 - EdtComment.Top;
+
             LblDates.Text = iRow >= 0 ? m_sMCreated + " " + m_tTree.GetDateCreated(iRow) + "    " +
                 m_sMModified + " " + m_tTree.GetDateModified(iRow) : "";
             m_bLoading = false;
@@ -424,6 +558,8 @@ namespace PasswordDB
             m_sMNewEntry = m_tLanguage.EntryGetString("FrmChild.m_sMNewEntry", "New entry");
             m_sMNewKey = m_tLanguage.EntryGetString("FrmChild.m_sMNewKey", "New key");
             m_sMNewTable = m_tLanguage.EntryGetString("FrmChild.m_sMNewTable", "New table");
+            m_sMBytes = m_tLanguage.EntryGetString("FrmChild.m_sMBytes", "bytes");
+            m_sMFileFailed = m_tLanguage.EntryGetString("FrmChild.m_sMFileFailed", "The file could not be read or written.");
         }
 
         private void InitializeComponent()
@@ -441,6 +577,8 @@ namespace PasswordDB
             this.BtnPassword = new Button();
             this.LblComment = new Label();
             this.EdtComment = new RichTextBox();
+            this.LblFileInfo = new Label();
+            this.PicPreview = new PictureBox();
             this.LblDates = new Label();
             this.SvdFile = new SaveFileDialog();
             this.SplMain.Panel1.SuspendLayout();
@@ -475,6 +613,8 @@ namespace PasswordDB
             this.PnlData.Controls.Add(this.BtnPassword);
             this.PnlData.Controls.Add(this.LblComment);
             this.PnlData.Controls.Add(this.EdtComment);
+            this.PnlData.Controls.Add(this.LblFileInfo);
+            this.PnlData.Controls.Add(this.PicPreview);
             this.PnlData.Controls.Add(this.LblDates);
             this.PnlData.Name = "PnlData";
             this.PnlData.Size = new Size(416, 400);
@@ -533,6 +673,17 @@ namespace PasswordDB
             this.EdtComment.TabIndex = 4;
             this.EdtComment.TextChanged += new EventHandler(this.EdtComment_TextChanged);
 
+            this.LblFileInfo.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.LblFileInfo.Location = new Point(8, 47);
+            this.LblFileInfo.Name = "LblFileInfo";
+            this.LblFileInfo.Size = new Size(398, 20);
+
+            this.PicPreview.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.PicPreview.Location = new Point(8, 204);
+            this.PicPreview.Name = "PicPreview";
+            this.PicPreview.Size = new Size(398, 160);
+            this.PicPreview.SizeMode = PictureBoxSizeMode.Zoom;
+
             this.LblDates.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.LblDates.Location = new Point(8, 372);
             this.LblDates.Name = "LblDates";
@@ -548,6 +699,7 @@ namespace PasswordDB
             this.Name = "FrmChild";
             this.ShowIcon = false;
             this.FormClosing += new FormClosingEventHandler(this.FrmChild_FormClosing);
+            this.FormClosed += new FormClosedEventHandler(this.FrmChild_FormClosed);
             this.SplMain.Panel1.ResumeLayout(false);
             this.SplMain.Panel2.ResumeLayout(false);
             this.SplMain.ResumeLayout(false);

@@ -39,6 +39,7 @@ namespace PasswordDB
         string m_sMWrongPassword;
         string m_sMOpenFailed;
         string m_sMCorrected;
+        string m_sMFileFailed;
 
         private MenuStrip MenMain;
         private ToolStripMenuItem MenFile;
@@ -54,7 +55,10 @@ namespace PasswordDB
         private ToolStripMenuItem MenAddEntry;
         private ToolStripMenuItem MenAddKey;
         private ToolStripMenuItem MenAddTable;
+        private ToolStripMenuItem MenAddFile;
         private ToolStripMenuItem MenDelete;
+        private ToolStripMenuItem MenSaveAttachedFile;
+        private ToolStripMenuItem MenOpenAttachedFile;
         private ToolStripMenuItem MenExtras;
         private ToolStripMenuItem MenOptions;
         private ToolStripMenuItem MenLock;
@@ -361,6 +365,7 @@ namespace PasswordDB
         {
             foreach (ToolStripItem tItem in MenEdit.DropDownItems)
                 tItem.Enabled = GetActiveChild() != null;
+            MenSaveAttachedFile.Enabled = MenOpenAttachedFile.Enabled = GetActiveChild() != null && GetActiveChild().GetSelectedFileRow() >= 0;
         }
 
         private void MenNew_Click(object sender, EventArgs e)
@@ -413,6 +418,35 @@ namespace PasswordDB
                 tChild.AddTable();
         }
 
+        private void MenAddFile_Click(object sender, EventArgs e)
+        {
+            FrmChild tChild = GetActiveChild();
+            using (OpenFileDialog tDlg = new OpenFileDialog())
+            {
+                if (tChild != null && tDlg.ShowDialog() == DialogResult.OK)
+                    tChild.AddFile(tDlg.FileName);
+            }
+        }
+
+        private void MenSaveAttachedFile_Click(object sender, EventArgs e)
+        {
+            FrmChild tChild = GetActiveChild();
+            if (tChild == null || tChild.GetSelectedFileRow() < 0)
+                return;
+            using (SaveFileDialog tDlg = new SaveFileDialog())
+            {
+                tDlg.FileName = tChild.GetTree().GetFileName(tChild.GetSelectedFileRow());
+                if (tDlg.ShowDialog() == DialogResult.OK && !tChild.SaveAttachedFile(tDlg.FileName))
+                    ShowMessage(m_sMFileFailed, FrmMessageBox.MessageBoxType.MBT_ERROR);
+            }
+        }
+
+        private void MenOpenAttachedFile_Click(object sender, EventArgs e)
+        {
+            if (GetActiveChild() != null && GetActiveChild().GetSelectedFileRow() >= 0)
+                GetActiveChild().OpenAttachedFile();
+        }
+
         private void MenDelete_Click(object sender, EventArgs e)
         {
             if (GetActiveChild() != null)
@@ -436,7 +470,10 @@ namespace PasswordDB
             MenAddEntry.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAddEntry", "Add entry");
             MenAddKey.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAddKey", "Add key");
             MenAddTable.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAddTable", "Add table");
+            MenAddFile.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAddFile", "Add file...");
             MenDelete.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenDelete", "Delete");
+            MenSaveAttachedFile.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenSaveAttachedFile", "Save attached file...");
+            MenOpenAttachedFile.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenOpenAttachedFile", "Open attached file");
             MenExtras.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenExtras", "E&xtras");
             MenOptions.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenOptions", "Options...");
             MenLock.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenLock", "Lock");
@@ -447,6 +484,7 @@ namespace PasswordDB
 
             m_sMWrongPassword = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMWrongPassword", "Wrong password!");
             m_sMOpenFailed = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMOpenFailed", "The file could not be opened: it is no safe, or it is damaged.");
+            m_sMFileFailed = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMFileFailed", "The file could not be written.");
             m_sMCorrected = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMCorrected", "The safe held items with faulty paths; they were corrected.");
         }
 
@@ -488,7 +526,10 @@ namespace PasswordDB
             this.MenAddEntry = NewMenuItem("MenAddEntry", Keys.None, this.MenAdd_Click);
             this.MenAddKey = NewMenuItem("MenAddKey", Keys.None, this.MenAdd_Click);
             this.MenAddTable = NewMenuItem("MenAddTable", Keys.None, this.MenAdd_Click);
+            this.MenAddFile = NewMenuItem("MenAddFile", Keys.None, this.MenAddFile_Click);
             this.MenDelete = NewMenuItem("MenDelete", Keys.None, this.MenDelete_Click);
+            this.MenSaveAttachedFile = NewMenuItem("MenSaveAttachedFile", Keys.None, this.MenSaveAttachedFile_Click);
+            this.MenOpenAttachedFile = NewMenuItem("MenOpenAttachedFile", Keys.None, this.MenOpenAttachedFile_Click);
             this.MenExtras = NewMenuItem("MenExtras", Keys.None, null);
             this.MenOptions = NewMenuItem("MenOptions", Keys.None, this.MenOptions_Click);
             this.MenLock = NewMenuItem("MenLock", Keys.Control | Keys.L, this.MenLock_Click);
@@ -507,7 +548,8 @@ namespace PasswordDB
                 this.MenNew, this.MenOpen, this.MenSave, this.MenSaveAs, this.MenClose, new ToolStripSeparator(), this.MenExit });
             this.MenFile.DropDownOpening += new EventHandler(this.MenFile_DropDownOpening);
             this.MenEdit.DropDownItems.AddRange(new ToolStripItem[] {
-                this.MenAddFolder, this.MenAddSubfolder, this.MenAddEntry, this.MenAddKey, this.MenAddTable, new ToolStripSeparator(), this.MenDelete });
+                this.MenAddFolder, this.MenAddSubfolder, this.MenAddEntry, this.MenAddKey, this.MenAddFile, this.MenAddTable, new ToolStripSeparator(),
+                this.MenDelete, new ToolStripSeparator(), this.MenSaveAttachedFile, this.MenOpenAttachedFile });
             this.MenEdit.DropDownOpening += new EventHandler(this.MenEdit_DropDownOpening);
             this.MenExtras.DropDownItems.AddRange(new ToolStripItem[] { this.MenOptions, this.MenLock });
 
@@ -516,7 +558,8 @@ namespace PasswordDB
                 NewButton(Properties.Resources.btn_new, this.MenNew), NewButton(Properties.Resources.btn_open, this.MenOpen),
                 NewButton(Properties.Resources.btn_save, this.MenSave), NewButton(Properties.Resources.btn_add_folder, this.MenAddFolder),
                 NewButton(Properties.Resources.btn_add_subfolder, this.MenAddSubfolder), NewButton(Properties.Resources.btn_add_entry, this.MenAddEntry),
-                NewButton(Properties.Resources.btn_add_key, this.MenAddKey), NewButton(Properties.Resources.btn_add_table, this.MenAddTable),
+                NewButton(Properties.Resources.btn_add_key, this.MenAddKey), NewButton(Properties.Resources.btn_add_file, this.MenAddFile),
+                NewButton(Properties.Resources.btn_add_table, this.MenAddTable),
                 NewButton(Properties.Resources.btn_delete, this.MenDelete), NewButton(Properties.Resources.btn_options, this.MenOptions) });
 
             this.StsMain.Name = "StsMain";

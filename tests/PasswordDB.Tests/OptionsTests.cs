@@ -26,7 +26,7 @@ namespace PasswordDB.Tests
         /// <summary>
         /// The main window as Program makes it, with no files on its command line.
         /// </summary>
-        static FrmPasswordDB NewMainWindow()
+        internal static FrmPasswordDB NewMainWindow()
         {
             FrmPasswordDB tMain = new FrmPasswordDB(new ClassMutex(true, "utf-8"));
             tMain.GetOptions().m_saArgs = new[] { "PasswordDB.exe" };
