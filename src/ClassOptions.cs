@@ -240,6 +240,14 @@ namespace PasswordDB
         {
             return sLinefeed.Replace("\r", "\\r").Replace("\n", "\\n");
         }
+
+        /// <summary>
+        /// The reverse of LinefeedToString: @"\r\n" gives "\r\n".
+        /// </summary>
+        public string StringToLinefeed(string sText)
+        {
+            return sText.Replace("\\r", "\r").Replace("\\n", "\n");
+        }
         #endregion
     }
 }

@@ -1872,7 +1872,7 @@ namespace PasswordDB
 
       tTable.InitTable(tListView.Columns.Count, tListView.Items.Count + (SPECIAL_ROWS + 1));
       tTable.SetValue(0, SPECIAL_ROWS_COLUMNS, tTable.GetColumns());
-      tTable.SetValue(0, SPECIAL_ROWS_ROWS, tTable.GetRows());
+      tTable.SetValue(0, SPECIAL_ROWS_ROWS, tTable.GetRows() - SPECIAL_ROWS);
       tTable.SetValue(0, SPECIAL_ROWS_WIDTH, CalcOriginDPIValue(tListView.Columns[0].Width));
       for (int i = 0; i < tListView.Columns.Count; i++)
       {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Text;
 using System.Windows.Forms;
 
 namespace PasswordDB
@@ -41,10 +42,17 @@ namespace PasswordDB
         /// </summary>
         bool m_bLoading;
 
+        /// <summary>
+        /// Column and order of the last sort of the table, so that a second click reverses it.
+        /// </summary>
+        int m_iSortColumn = -1;
+        bool m_bSortAscending;
+
         string m_sMNewSafe;
         string m_sMNameTaken;
         string m_sMComment;
         string m_sMText;
+        string m_sMTable;
         string m_sMCreated;
         string m_sMModified;
         string m_sMSaveChanges;
@@ -69,6 +77,7 @@ namespace PasswordDB
         private Button BtnPassword;
         private Label LblComment;
         private RichTextBox EdtComment;
+        private ListView LvwTable;
         private Label LblFileInfo;
         private PictureBox PicPreview;
         private Label LblDates;
@@ -292,6 +301,132 @@ namespace PasswordDB
             RefreshTree(null);
         }
 
+        #region tables
+        /// <summary>
+        /// The row of the selected table, or -1.
+        /// </summary>
+        public int GetSelectedTableRow()
+        {
+            int iRow = GetSelectedRow();
+            return iRow >= 0 && m_tTree.GetImageIndex(iRow) == ClassTree.TREE_ICONINDEX_TABLE ? iRow : -1;
+        }
+
+        /// <summary>
+        /// The table as FrmTableOptions edits it: a table of one row with the headings, a table of
+        /// the data rows, and the column width.
+        /// </summary>
+        public void GetTableParts(int iRow, out ClassTable tColumns, out ClassTable tData, out int iWidth)
+        {
+            ClassTable tTable = m_tTree.GetTable(iRow);
+            int iColumns = tTable.GetValueAsInt(0, ClassTree.SPECIAL_ROWS_COLUMNS);
+            // The row count holds the heading row too.
+            int iDataRows = Math.Max(tTable.GetValueAsInt(0, ClassTree.SPECIAL_ROWS_ROWS) - 1, 0);
+
+            iWidth = tTable.GetValueAsInt(0, ClassTree.SPECIAL_ROWS_WIDTH);
+            tColumns = new ClassTable(m_tTree.GetCharset());
+            tColumns.InitTable(iColumns, 1);
+            tData = new ClassTable(m_tTree.GetCharset());
+            tData.InitTable(iColumns, iDataRows);
+            for (int i = 0; i < iColumns; i++)
+            {
+                tColumns.SetValue(i, 0, tTable.GetValue(i, ClassTree.SPECIAL_ROWS));
+                for (int j = 0; j < iDataRows; j++)
+                    tData.SetValue(i, j, tTable.GetValue(i, ClassTree.SPECIAL_ROWS + 1 + j));
+            }
+        }
+
+        /// <summary>
+        /// Writes the headings, the data rows and the width back into the table item.
+        /// </summary>
+        public void SetTableParts(int iRow, ClassTable tColumns, ClassTable tData, int iWidth)
+        {
+            ClassTable tTable = new ClassTable(m_tTree.GetCharset());
+            int iColumns = tColumns.GetColumns();
+
+            tTable.InitTable(iColumns, ClassTree.SPECIAL_ROWS + 1 + tData.GetRows());
+            tTable.SetValue(0, ClassTree.SPECIAL_ROWS_COLUMNS, iColumns);
+            tTable.SetValue(0, ClassTree.SPECIAL_ROWS_ROWS, tData.GetRows() + 1);
+            tTable.SetValue(0, ClassTree.SPECIAL_ROWS_WIDTH, iWidth);
+            for (int i = 0; i < iColumns; i++)
+            {
+                tTable.SetValue(i, ClassTree.SPECIAL_ROWS, tColumns.GetValue(i, 0));
+                for (int j = 0; j < tData.GetRows(); j++)
+                    tTable.SetValue(i, ClassTree.SPECIAL_ROWS + 1 + j, tData.GetValue(i, j));
+            }
+            m_tTree.SetTable(tTable, iRow);
+            ShowSelectedItem();
+            UpdateTitle();
+        }
+
+        /// <summary>
+        /// Opens FrmTableOptions on the selected table: on its settings, or in data mode on a data
+        /// row.
+        /// </summary>
+        public void EditTable(bool bDataMode, int iDataRow)
+        {
+            ClassTable tColumns, tData;
+            int iWidth;
+            int iRow = GetSelectedTableRow();
+            if (iRow < 0)
+                return;
+
+            GetTableParts(iRow, out tColumns, out tData, out iWidth);
+            FrmTableOptions tDlg = new FrmTableOptions(Font, m_tLanguage, m_tOptions);
+            tDlg.SetTable(ref tColumns, ref tData, iWidth, iDataRow);
+            if (bDataMode)
+                tDlg.SetDataEditMode();
+            if (tDlg.ShowDialog() == DialogResult.OK)
+                SetTableParts(iRow, tColumns, tData, tDlg.GetTableWidth());
+        }
+
+        /// <summary>
+        /// Sorts the table by a column, the other way round when it is clicked again, and keeps
+        /// the order in the safe.
+        /// </summary>
+        public void SortTable(int iColumn)
+        {
+            int iRow = GetSelectedTableRow();
+            if (iRow < 0)
+                return;
+            m_bSortAscending = iColumn != m_iSortColumn || !m_bSortAscending;
+            m_iSortColumn = iColumn;
+            LvwTable.ListViewItemSorter = new ClassItemCompare(iColumn, m_bSortAscending, false, false);
+            LvwTable.Sort();
+            m_tTree.SetTableFromListView(iRow, LvwTable);
+            m_tTree.GetTableToListView(iRow, ref LvwTable);
+            UpdateTitle();
+        }
+
+        /// <summary>
+        /// Writes the headings and the data rows as CSV with the separator, quote mark and line
+        /// feed of the options.
+        /// </summary>
+        public bool ExportTableAsCsv(string sFileName)
+        {
+            ClassTable tColumns, tData;
+            int iWidth;
+            int iRow = GetSelectedTableRow();
+            if (iRow < 0)
+                return false;
+
+            GetTableParts(iRow, out tColumns, out tData, out iWidth);
+            StringBuilder sbText = new StringBuilder();
+            string sQuote = m_tOptions.m_sCSVQuoteMark;
+            for (int j = -1; j < tData.GetRows(); j++)
+            {
+                for (int i = 0; i < tColumns.GetColumns(); i++)
+                {
+                    string sCell = j < 0 ? tColumns.GetValue(i, 0) : tData.GetValue(i, j);
+                    if (sQuote != "")
+                        sCell = sQuote + sCell.Replace(sQuote, sQuote + sQuote) + sQuote;
+                    sbText.Append((i > 0 ? m_tOptions.m_sCSVSeparator : "") + sCell);
+                }
+                sbText.Append(m_tOptions.StringToLinefeed(m_tOptions.m_sCSVLinefeed));
+            }
+            return m_tTree.SaveStringToFile(sbText.ToString(), sFileName, false);
+        }
+        #endregion
+
         #region attached files
         /// <summary>
         /// Attaches a file under its name; says so when it cannot be read.
@@ -434,6 +569,10 @@ namespace PasswordDB
 
             m_bLoading = true;
             PnlData.Enabled = iRow >= 0;
+            // Hidden controls miss the anchoring of a resize, so they take their places anew.
+            EdtUser.Width = EdtName.Width;
+            BtnPassword.Left = EdtName.Right - BtnPassword.Width;
+            EdtPassword.Width = BtnPassword.Left - 6 - EdtPassword.Left;
             LblUser.Visible = EdtUser.Visible = bKey;
             LblPassword.Visible = EdtPassword.Visible = BtnPassword.Visible = bKey;
             EdtName.Text = iRow >= 0 ? m_tTree.GetEntryName(iRow) : "";
@@ -450,6 +589,15 @@ namespace PasswordDB
                 LblComment.Text = m_sMText;
                 EdtComment.Text = iRow >= 0 ? m_tTree.GetUser(iRow) : "";
             }
+            bool bTable = GetSelectedTableRow() >= 0;
+            LvwTable.Visible = bTable;
+            EdtComment.Visible = !bTable;
+            if (bTable)
+            {
+                LblComment.Text = m_sMTable;
+                m_tTree.GetTableToListView(iRow, ref LvwTable);
+                m_iSortColumn = -1;
+            }
             bool bFile = iRow >= 0 && m_tTree.GetImageIndex(iRow) == ClassTree.TREE_ICONINDEX_FILE;
             LblFileInfo.Visible = bFile;
             LblFileInfo.Text = bFile ? m_tTree.GetFileName(iRow) + " - " + m_tTree.GetFileLength(iRow) + " " + m_sMBytes : "";
@@ -457,9 +605,12 @@ namespace PasswordDB
                 PicPreview.Image.Dispose();
             PicPreview.Image = bFile && m_tOptions.m_bEnableImagePreview ? GetPicture(iRow) : null;
             PicPreview.Visible = PicPreview.Image != null;
-            // The picture takes the lower part of the text box's room.
+            // The picture takes the lower part of the text box's room; the table all of it.
+            LblDates.Top = PnlData.ClientSize.Height - 28;
             PicPreview.Top = LblDates.Top - 8 - PicPreview.Height;
+            PicPreview.Width = EdtComment.Width = EdtName.Right - EdtComment.Left;
             EdtComment.Height = (PicPreview.Visible ? PicPreview.Top : LblDates.Top) - 8 - EdtComment.Top;
+            LvwTable.Bounds = EdtComment.Bounds;
 
             LblDates.Text = iRow >= 0 ? m_sMCreated + " " + m_tTree.GetDateCreated(iRow) + "    " +
                 m_sMModified + " " + m_tTree.GetDateModified(iRow) : "";
@@ -478,6 +629,18 @@ namespace PasswordDB
         private void TrvTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
             ShowSelectedItem();
+        }
+
+        private void LvwTable_ColumnClick(object sender, ColumnClickEventArgs e)
+        {
+            SortTable(e.Column);
+        }
+
+        private void LvwTable_DoubleClick(object sender, EventArgs e)
+        {
+            // The item's Tag is its row in the stored table, behind the special and heading rows.
+            if (LvwTable.SelectedItems.Count > 0)
+                EditTable(true, (int)LvwTable.SelectedItems[0].Tag - ClassTree.SPECIAL_ROWS - 1);
         }
 
         private void EdtName_Leave(object sender, EventArgs e)
@@ -548,6 +711,7 @@ namespace PasswordDB
 
             m_sMComment = m_tLanguage.EntryGetString("FrmChild.m_sMComment", "Comment");
             m_sMText = m_tLanguage.EntryGetString("FrmChild.m_sMText", "Text");
+            m_sMTable = m_tLanguage.EntryGetString("FrmChild.m_sMTable", "Table");
             m_sMCreated = m_tLanguage.EntryGetString("FrmChild.m_sMCreated", "Created:");
             m_sMModified = m_tLanguage.EntryGetString("FrmChild.m_sMModified", "Modified:");
             m_sMNewSafe = m_tLanguage.EntryGetString("FrmChild.m_sMNewSafe", "New safe");
@@ -577,6 +741,7 @@ namespace PasswordDB
             this.BtnPassword = new Button();
             this.LblComment = new Label();
             this.EdtComment = new RichTextBox();
+            this.LvwTable = new ListView();
             this.LblFileInfo = new Label();
             this.PicPreview = new PictureBox();
             this.LblDates = new Label();
@@ -613,6 +778,7 @@ namespace PasswordDB
             this.PnlData.Controls.Add(this.BtnPassword);
             this.PnlData.Controls.Add(this.LblComment);
             this.PnlData.Controls.Add(this.EdtComment);
+            this.PnlData.Controls.Add(this.LvwTable);
             this.PnlData.Controls.Add(this.LblFileInfo);
             this.PnlData.Controls.Add(this.PicPreview);
             this.PnlData.Controls.Add(this.LblDates);
@@ -672,6 +838,19 @@ namespace PasswordDB
             this.EdtComment.Size = new Size(398, 232);
             this.EdtComment.TabIndex = 4;
             this.EdtComment.TextChanged += new EventHandler(this.EdtComment_TextChanged);
+
+            this.LvwTable.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.LvwTable.FullRowSelect = true;
+            this.LvwTable.GridLines = true;
+            this.LvwTable.HideSelection = false;
+            this.LvwTable.Location = new Point(8, 132);
+            this.LvwTable.MultiSelect = false;
+            this.LvwTable.Name = "LvwTable";
+            this.LvwTable.Size = new Size(398, 232);
+            this.LvwTable.TabIndex = 5;
+            this.LvwTable.View = View.Details;
+            this.LvwTable.ColumnClick += new ColumnClickEventHandler(this.LvwTable_ColumnClick);
+            this.LvwTable.DoubleClick += new EventHandler(this.LvwTable_DoubleClick);
 
             this.LblFileInfo.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.LblFileInfo.Location = new Point(8, 47);

@@ -57,6 +57,8 @@ namespace PasswordDB
         private ToolStripMenuItem MenAddTable;
         private ToolStripMenuItem MenAddFile;
         private ToolStripMenuItem MenDelete;
+        private ToolStripMenuItem MenTableOptions;
+        private ToolStripMenuItem MenExportTable;
         private ToolStripMenuItem MenSaveAttachedFile;
         private ToolStripMenuItem MenOpenAttachedFile;
         private ToolStripMenuItem MenExtras;
@@ -366,6 +368,7 @@ namespace PasswordDB
             foreach (ToolStripItem tItem in MenEdit.DropDownItems)
                 tItem.Enabled = GetActiveChild() != null;
             MenSaveAttachedFile.Enabled = MenOpenAttachedFile.Enabled = GetActiveChild() != null && GetActiveChild().GetSelectedFileRow() >= 0;
+            MenTableOptions.Enabled = MenExportTable.Enabled = GetActiveChild() != null && GetActiveChild().GetSelectedTableRow() >= 0;
         }
 
         private void MenNew_Click(object sender, EventArgs e)
@@ -447,6 +450,25 @@ namespace PasswordDB
                 GetActiveChild().OpenAttachedFile();
         }
 
+        private void MenTableOptions_Click(object sender, EventArgs e)
+        {
+            if (GetActiveChild() != null)
+                GetActiveChild().EditTable(false, 0);
+        }
+
+        private void MenExportTable_Click(object sender, EventArgs e)
+        {
+            FrmChild tChild = GetActiveChild();
+            if (tChild == null || tChild.GetSelectedTableRow() < 0)
+                return;
+            using (SaveFileDialog tDlg = new SaveFileDialog())
+            {
+                tDlg.Filter = m_tLanguage.EntryGetString("FrmPasswordDB.SvdCsv", "CSV(*.csv)|*.csv|(*.*)|*.*");
+                if (tDlg.ShowDialog() == DialogResult.OK && !tChild.ExportTableAsCsv(tDlg.FileName))
+                    ShowMessage(m_sMFileFailed, FrmMessageBox.MessageBoxType.MBT_ERROR);
+            }
+        }
+
         private void MenDelete_Click(object sender, EventArgs e)
         {
             if (GetActiveChild() != null)
@@ -472,6 +494,8 @@ namespace PasswordDB
             MenAddTable.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAddTable", "Add table");
             MenAddFile.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAddFile", "Add file...");
             MenDelete.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenDelete", "Delete");
+            MenTableOptions.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenTableOptions", "Table options...");
+            MenExportTable.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenExportTable", "Export table as CSV...");
             MenSaveAttachedFile.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenSaveAttachedFile", "Save attached file...");
             MenOpenAttachedFile.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenOpenAttachedFile", "Open attached file");
             MenExtras.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenExtras", "E&xtras");
@@ -528,6 +552,8 @@ namespace PasswordDB
             this.MenAddTable = NewMenuItem("MenAddTable", Keys.None, this.MenAdd_Click);
             this.MenAddFile = NewMenuItem("MenAddFile", Keys.None, this.MenAddFile_Click);
             this.MenDelete = NewMenuItem("MenDelete", Keys.None, this.MenDelete_Click);
+            this.MenTableOptions = NewMenuItem("MenTableOptions", Keys.None, this.MenTableOptions_Click);
+            this.MenExportTable = NewMenuItem("MenExportTable", Keys.None, this.MenExportTable_Click);
             this.MenSaveAttachedFile = NewMenuItem("MenSaveAttachedFile", Keys.None, this.MenSaveAttachedFile_Click);
             this.MenOpenAttachedFile = NewMenuItem("MenOpenAttachedFile", Keys.None, this.MenOpenAttachedFile_Click);
             this.MenExtras = NewMenuItem("MenExtras", Keys.None, null);
@@ -549,7 +575,8 @@ namespace PasswordDB
             this.MenFile.DropDownOpening += new EventHandler(this.MenFile_DropDownOpening);
             this.MenEdit.DropDownItems.AddRange(new ToolStripItem[] {
                 this.MenAddFolder, this.MenAddSubfolder, this.MenAddEntry, this.MenAddKey, this.MenAddFile, this.MenAddTable, new ToolStripSeparator(),
-                this.MenDelete, new ToolStripSeparator(), this.MenSaveAttachedFile, this.MenOpenAttachedFile });
+                this.MenDelete, new ToolStripSeparator(), this.MenTableOptions, this.MenExportTable, new ToolStripSeparator(),
+                this.MenSaveAttachedFile, this.MenOpenAttachedFile });
             this.MenEdit.DropDownOpening += new EventHandler(this.MenEdit_DropDownOpening);
             this.MenExtras.DropDownItems.AddRange(new ToolStripItem[] { this.MenOptions, this.MenLock });
 
@@ -560,7 +587,8 @@ namespace PasswordDB
                 NewButton(Properties.Resources.btn_add_subfolder, this.MenAddSubfolder), NewButton(Properties.Resources.btn_add_entry, this.MenAddEntry),
                 NewButton(Properties.Resources.btn_add_key, this.MenAddKey), NewButton(Properties.Resources.btn_add_file, this.MenAddFile),
                 NewButton(Properties.Resources.btn_add_table, this.MenAddTable),
-                NewButton(Properties.Resources.btn_delete, this.MenDelete), NewButton(Properties.Resources.btn_options, this.MenOptions) });
+                NewButton(Properties.Resources.btn_delete, this.MenDelete), NewButton(Properties.Resources.btn_properties, this.MenTableOptions),
+                NewButton(Properties.Resources.btn_options, this.MenOptions) });
 
             this.StsMain.Name = "StsMain";
             this.StsMain.Items.Add(this.StsFile);
