@@ -301,6 +301,29 @@ namespace PasswordDB
             RefreshTree(null);
         }
 
+        #region find
+        /// <summary>
+        /// Shows a hit of FrmFind: the text in the name, user or big text field, or the table row
+        /// (iIndex is then the row in the stored table, which the list items carry as Tag).
+        /// </summary>
+        public void SelectInFindControl(FindControlType eType, string sFindText, bool bCaseSensitive, int iIndex)
+        {
+            if (eType == FindControlType.Table)
+            {
+                foreach (ListViewItem tItem in LvwTable.Items)
+                {
+                    tItem.Selected = (int)tItem.Tag == iIndex;
+                    if (tItem.Selected)
+                        tItem.EnsureVisible();
+                }
+                return;
+            }
+            TextBoxBase tControl = eType == FindControlType.Name ? EdtName : eType == FindControlType.User ? (TextBoxBase)EdtUser : EdtComment;
+            tControl.Select(iIndex, sFindText.Length);
+            tControl.ScrollToCaret();
+        }
+        #endregion
+
         #region tables
         /// <summary>
         /// The row of the selected table, or -1.
@@ -790,6 +813,7 @@ namespace PasswordDB
             this.LblName.Name = "LblName";
 
             this.EdtName.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.EdtName.HideSelection = false;
             this.EdtName.Location = new Point(90, 12);
             this.EdtName.Name = "EdtName";
             this.EdtName.Size = new Size(316, 21);
@@ -802,6 +826,7 @@ namespace PasswordDB
             this.LblUser.Name = "LblUser";
 
             this.EdtUser.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.EdtUser.HideSelection = false;
             this.EdtUser.Location = new Point(90, 44);
             this.EdtUser.Name = "EdtUser";
             this.EdtUser.Size = new Size(316, 21);
@@ -833,6 +858,7 @@ namespace PasswordDB
             this.LblComment.Name = "LblComment";
 
             this.EdtComment.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.EdtComment.HideSelection = false;
             this.EdtComment.Location = new Point(8, 132);
             this.EdtComment.Name = "EdtComment";
             this.EdtComment.Size = new Size(398, 232);

@@ -36,6 +36,12 @@ namespace PasswordDB
         /// </summary>
         bool m_bExit;
 
+        /// <summary>
+        /// The open find dialog, and the search terms used while the program runs.
+        /// </summary>
+        FrmFind m_tFindForm;
+        string[] m_saFindBuffer = new string[10];
+
         string m_sMWrongPassword;
         string m_sMOpenFailed;
         string m_sMCorrected;
@@ -57,6 +63,8 @@ namespace PasswordDB
         private ToolStripMenuItem MenAddTable;
         private ToolStripMenuItem MenAddFile;
         private ToolStripMenuItem MenDelete;
+        private ToolStripMenuItem MenFind;
+        private ToolStripMenuItem MenFindNext;
         private ToolStripMenuItem MenTableOptions;
         private ToolStripMenuItem MenExportTable;
         private ToolStripMenuItem MenSaveAttachedFile;
@@ -450,6 +458,38 @@ namespace PasswordDB
                 GetActiveChild().OpenAttachedFile();
         }
 
+        /// <summary>
+        /// Opens the find dialog for the active safe.
+        /// </summary>
+        public FrmFind OpenFind()
+        {
+            FrmChild tChild = GetActiveChild();
+            if (tChild == null)
+                return null;
+            if (m_tFindForm != null)
+                m_tFindForm.Close();
+            m_tFindForm = new FrmFind(Font, m_tLanguage, m_tOptions, tChild.GetTreeView(), tChild.GetTree());
+            m_tFindForm.SetBuffers(ref m_saFindBuffer);
+            m_tFindForm.CenterToForm(this);
+            m_tFindForm.SelectInFindControl = tChild.SelectInFindControl;
+            m_tFindForm.CloseFormDelegate = () => m_tFindForm = null;
+            m_tFindForm.Show(this);
+            return m_tFindForm;
+        }
+
+        private void MenFind_Click(object sender, EventArgs e)
+        {
+            OpenFind();
+        }
+
+        private void MenFindNext_Click(object sender, EventArgs e)
+        {
+            if (m_tFindForm == null)
+                OpenFind();
+            else
+                m_tFindForm.FindNextTreeEntry(m_tFindForm.GetCurrentNodeIndex());
+        }
+
         private void MenTableOptions_Click(object sender, EventArgs e)
         {
             if (GetActiveChild() != null)
@@ -494,6 +534,8 @@ namespace PasswordDB
             MenAddTable.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAddTable", "Add table");
             MenAddFile.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAddFile", "Add file...");
             MenDelete.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenDelete", "Delete");
+            MenFind.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenFind", "Find...");
+            MenFindNext.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenFindNext", "Find next");
             MenTableOptions.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenTableOptions", "Table options...");
             MenExportTable.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenExportTable", "Export table as CSV...");
             MenSaveAttachedFile.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenSaveAttachedFile", "Save attached file...");
@@ -552,6 +594,8 @@ namespace PasswordDB
             this.MenAddTable = NewMenuItem("MenAddTable", Keys.None, this.MenAdd_Click);
             this.MenAddFile = NewMenuItem("MenAddFile", Keys.None, this.MenAddFile_Click);
             this.MenDelete = NewMenuItem("MenDelete", Keys.None, this.MenDelete_Click);
+            this.MenFind = NewMenuItem("MenFind", Keys.Control | Keys.F, this.MenFind_Click);
+            this.MenFindNext = NewMenuItem("MenFindNext", Keys.F3, this.MenFindNext_Click);
             this.MenTableOptions = NewMenuItem("MenTableOptions", Keys.None, this.MenTableOptions_Click);
             this.MenExportTable = NewMenuItem("MenExportTable", Keys.None, this.MenExportTable_Click);
             this.MenSaveAttachedFile = NewMenuItem("MenSaveAttachedFile", Keys.None, this.MenSaveAttachedFile_Click);
@@ -575,7 +619,7 @@ namespace PasswordDB
             this.MenFile.DropDownOpening += new EventHandler(this.MenFile_DropDownOpening);
             this.MenEdit.DropDownItems.AddRange(new ToolStripItem[] {
                 this.MenAddFolder, this.MenAddSubfolder, this.MenAddEntry, this.MenAddKey, this.MenAddFile, this.MenAddTable, new ToolStripSeparator(),
-                this.MenDelete, new ToolStripSeparator(), this.MenTableOptions, this.MenExportTable, new ToolStripSeparator(),
+                this.MenDelete, new ToolStripSeparator(), this.MenFind, this.MenFindNext, new ToolStripSeparator(), this.MenTableOptions, this.MenExportTable, new ToolStripSeparator(),
                 this.MenSaveAttachedFile, this.MenOpenAttachedFile });
             this.MenEdit.DropDownOpening += new EventHandler(this.MenEdit_DropDownOpening);
             this.MenExtras.DropDownItems.AddRange(new ToolStripItem[] { this.MenOptions, this.MenLock });
@@ -588,6 +632,7 @@ namespace PasswordDB
                 NewButton(Properties.Resources.btn_add_key, this.MenAddKey), NewButton(Properties.Resources.btn_add_file, this.MenAddFile),
                 NewButton(Properties.Resources.btn_add_table, this.MenAddTable),
                 NewButton(Properties.Resources.btn_delete, this.MenDelete), NewButton(Properties.Resources.btn_properties, this.MenTableOptions),
+                NewButton(Properties.Resources.btn_find_entry, this.MenFind), NewButton(Properties.Resources.btn_next_entry, this.MenFindNext),
                 NewButton(Properties.Resources.btn_options, this.MenOptions) });
 
             this.StsMain.Name = "StsMain";
