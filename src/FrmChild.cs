@@ -157,6 +157,20 @@ namespace PasswordDB
             return eResult;
         }
 
+        /// <summary>
+        /// Loads the safe hidden in a carrier file; it has no file name of its own until saved.
+        /// </summary>
+        public ClassTree.LoadResult DetachTree(string sFileName, string sPassword)
+        {
+            ClassTree.LoadResult eResult = m_tTree.DetachTreeFromFile(sFileName, sPassword);
+            if (eResult == ClassTree.LoadResult.Done)
+            {
+                m_sPassword = sPassword;
+                RefreshTree(null);
+            }
+            return eResult;
+        }
+
         public bool SaveTree(string sFileName, string sPassword)
         {
             if (!m_tTree.SaveTree(sFileName, sPassword))
@@ -300,6 +314,20 @@ namespace PasswordDB
             m_tTree.DeleteEntry(iRow);
             RefreshTree(null);
         }
+
+        #region clipboard
+        /// <summary>
+        /// Inserts copied items at the selection; text that is no copied item changes nothing.
+        /// </summary>
+        public bool PasteText(string sText)
+        {
+            int iFirstRow = m_tTree.GetRows();
+            if (!m_tTree.SetNodeDataFromClipboardText(sText))
+                return false;
+            RefreshTree(m_tTree.GetCompleteFolder(iFirstRow));
+            return true;
+        }
+        #endregion
 
         #region find
         /// <summary>

@@ -46,6 +46,8 @@ namespace PasswordDB
         string m_sMOpenFailed;
         string m_sMCorrected;
         string m_sMFileFailed;
+        string m_sMNoAttachedSafe;
+        string m_sMExportFiles;
 
         private MenuStrip MenMain;
         private ToolStripMenuItem MenFile;
@@ -53,6 +55,10 @@ namespace PasswordDB
         private ToolStripMenuItem MenOpen;
         private ToolStripMenuItem MenSave;
         private ToolStripMenuItem MenSaveAs;
+        private ToolStripMenuItem MenOpenFromFile;
+        private ToolStripMenuItem MenAttachToFile;
+        private ToolStripMenuItem MenExportText;
+        private ToolStripMenuItem MenExportHtml;
         private ToolStripMenuItem MenClose;
         private ToolStripMenuItem MenExit;
         private ToolStripMenuItem MenEdit;
@@ -63,6 +69,9 @@ namespace PasswordDB
         private ToolStripMenuItem MenAddTable;
         private ToolStripMenuItem MenAddFile;
         private ToolStripMenuItem MenDelete;
+        private ToolStripMenuItem MenCopy;
+        private ToolStripMenuItem MenCopyText;
+        private ToolStripMenuItem MenPaste;
         private ToolStripMenuItem MenFind;
         private ToolStripMenuItem MenFindNext;
         private ToolStripMenuItem MenTableOptions;
@@ -146,20 +155,22 @@ namespace PasswordDB
         }
 
         /// <summary>
-        /// Asks for the password and opens the safe in a new window; says why when it cannot.
+        /// Asks for the password and opens the safe in a new window, or the safe hidden in a
+        /// carrier file (bAttached); says why when it cannot.
         /// </summary>
-        public FrmChild OpenSafe(string sFileName)
+        public FrmChild OpenSafe(string sFileName, bool bAttached = false)
         {
             string sPassword = AskForPassword(sFileName);
             if (sPassword == null)
                 return null;
 
             FrmChild tChild = new FrmChild(Font, m_tLanguage, m_tOptions);
-            ClassTree.LoadResult eResult = tChild.LoadTree(sFileName, sPassword);
+            ClassTree.LoadResult eResult = bAttached ? tChild.DetachTree(sFileName, sPassword) : tChild.LoadTree(sFileName, sPassword);
             if (eResult == ClassTree.LoadResult.WrongPassword || eResult == ClassTree.LoadResult.Failed)
             {
                 tChild.Dispose();
-                ShowMessage(eResult == ClassTree.LoadResult.WrongPassword ? m_sMWrongPassword : m_sMOpenFailed, FrmMessageBox.MessageBoxType.MBT_ERROR);
+                ShowMessage(eResult == ClassTree.LoadResult.WrongPassword ? m_sMWrongPassword : bAttached ? m_sMNoAttachedSafe : m_sMOpenFailed,
+                    FrmMessageBox.MessageBoxType.MBT_ERROR);
                 return null;
             }
             ShowChild(tChild);
@@ -368,7 +379,7 @@ namespace PasswordDB
         private void MenFile_DropDownOpening(object sender, EventArgs e)
         {
             bool bSafe = GetActiveChild() != null;
-            MenSave.Enabled = MenSaveAs.Enabled = MenClose.Enabled = bSafe;
+            MenSave.Enabled = MenSaveAs.Enabled = MenClose.Enabled = MenAttachToFile.Enabled = MenExportText.Enabled = MenExportHtml.Enabled = bSafe;
         }
 
         private void MenEdit_DropDownOpening(object sender, EventArgs e)
@@ -376,6 +387,7 @@ namespace PasswordDB
             foreach (ToolStripItem tItem in MenEdit.DropDownItems)
                 tItem.Enabled = GetActiveChild() != null;
             MenSaveAttachedFile.Enabled = MenOpenAttachedFile.Enabled = GetActiveChild() != null && GetActiveChild().GetSelectedFileRow() >= 0;
+            MenCopyText.Visible = m_tOptions.m_bEnablePlainTextCopy;
             MenTableOptions.Enabled = MenExportTable.Enabled = GetActiveChild() != null && GetActiveChild().GetSelectedTableRow() >= 0;
         }
 
@@ -388,6 +400,73 @@ namespace PasswordDB
         {
             if (OpdFile.ShowDialog() == DialogResult.OK)
                 OpenSafe(OpdFile.FileName);
+        }
+
+        private void MenOpenFromFile_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog tDlg = new OpenFileDialog())
+            {
+                if (tDlg.ShowDialog() == DialogResult.OK)
+                    OpenSafe(tDlg.FileName, true);
+            }
+        }
+
+        /// <summary>
+        /// Hides the active safe in a copy of a carrier file, under a password of its own.
+        /// </summary>
+        private void MenAttachToFile_Click(object sender, EventArgs e)
+        {
+            FrmChild tChild = GetActiveChild();
+            if (tChild == null)
+                return;
+            using (OpenFileDialog tCarrier = new OpenFileDialog())
+            using (SaveFileDialog tTarget = new SaveFileDialog())
+            {
+                if (tCarrier.ShowDialog() != DialogResult.OK || tTarget.ShowDialog() != DialogResult.OK)
+                    return;
+                FrmPassword tDlg = new FrmPassword(Font, m_tLanguage, m_tOptions);
+                tDlg.SetAsChangeDialog(true);
+                tDlg.SetTitle(tTarget.FileName);
+                if (tDlg.ShowDialog() != DialogResult.OK)
+                    return;
+                if (!tChild.GetTree().AttachTreeToFile(tCarrier.FileName, tTarget.FileName, tDlg.GetPassword()))
+                    ShowMessage(m_sMFileFailed, FrmMessageBox.MessageBoxType.MBT_ERROR);
+            }
+        }
+
+        private void MenExport_Click(object sender, EventArgs e)
+        {
+            FrmChild tChild = GetActiveChild();
+            if (tChild == null)
+                return;
+            bool bHtml = sender == MenExportHtml;
+            using (SaveFileDialog tDlg = new SaveFileDialog())
+            {
+                tDlg.DefaultExt = bHtml ? ClassTree.TREE_EXPORT_TYPE_HTML : ClassTree.TREE_EXPORT_TYPE_TXT;
+                tDlg.Filter = "(*" + tDlg.DefaultExt + ")|*" + tDlg.DefaultExt;
+                if (tDlg.ShowDialog() != DialogResult.OK)
+                    return;
+                bool bFiles = new FrmMessageBox(Font, m_tLanguage, m_tOptions, this, true).DoMessageBox(m_sMExportFiles,
+                    FrmMessageBox.MessageBoxType.MBT_CONFIRMATION) == DialogResult.Yes;
+                if (!(bHtml ? tChild.GetTree().ExportToHtmlFile(tDlg.FileName, Font.Name, bFiles) : tChild.GetTree().ExportToTextFile(tDlg.FileName, bFiles)))
+                    ShowMessage(m_sMFileFailed, FrmMessageBox.MessageBoxType.MBT_ERROR);
+            }
+        }
+
+        private void MenCopy_Click(object sender, EventArgs e)
+        {
+            FrmChild tChild = GetActiveChild();
+            if (tChild == null)
+                return;
+            string sText = sender == MenCopyText ? tChild.GetTree().GetNodeDataAsPlainText() : tChild.GetTree().GetNodeDataAsClipboardText();
+            if (sText != "")
+                Clipboard.SetText(sText);
+        }
+
+        private void MenPaste_Click(object sender, EventArgs e)
+        {
+            if (GetActiveChild() != null && Clipboard.ContainsText())
+                GetActiveChild().PasteText(Clipboard.GetText());
         }
 
         private void MenSave_Click(object sender, EventArgs e)
@@ -524,6 +603,10 @@ namespace PasswordDB
             MenOpen.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenOpen", "&Open...");
             MenSave.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenSave", "&Save");
             MenSaveAs.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenSaveAs", "Save &as...");
+            MenOpenFromFile.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenOpenFromFile", "Open from file...");
+            MenAttachToFile.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAttachToFile", "Attach to file...");
+            MenExportText.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenExportText", "Export as text...");
+            MenExportHtml.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenExportHtml", "Export as HTML...");
             MenClose.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenClose", "&Close");
             MenExit.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenExit", "E&xit");
             MenEdit.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenEdit", "&Edit");
@@ -534,6 +617,9 @@ namespace PasswordDB
             MenAddTable.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAddTable", "Add table");
             MenAddFile.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenAddFile", "Add file...");
             MenDelete.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenDelete", "Delete");
+            MenCopy.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenCopy", "Copy");
+            MenCopyText.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenCopyText", "Copy as text");
+            MenPaste.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenPaste", "Paste");
             MenFind.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenFind", "Find...");
             MenFindNext.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenFindNext", "Find next");
             MenTableOptions.Text = m_tLanguage.EntryGetString("FrmPasswordDB.MenTableOptions", "Table options...");
@@ -551,6 +637,8 @@ namespace PasswordDB
             m_sMWrongPassword = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMWrongPassword", "Wrong password!");
             m_sMOpenFailed = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMOpenFailed", "The file could not be opened: it is no safe, or it is damaged.");
             m_sMFileFailed = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMFileFailed", "The file could not be written.");
+            m_sMNoAttachedSafe = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMNoAttachedSafe", "The file holds no attached safe.");
+            m_sMExportFiles = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMExportFiles", "Export the attached files too?");
             m_sMCorrected = m_tLanguage.EntryGetString("FrmPasswordDB.m_sMCorrected", "The safe held items with faulty paths; they were corrected.");
         }
 
@@ -584,6 +672,10 @@ namespace PasswordDB
             this.MenOpen = NewMenuItem("MenOpen", Keys.Control | Keys.O, this.MenOpen_Click);
             this.MenSave = NewMenuItem("MenSave", Keys.Control | Keys.S, this.MenSave_Click);
             this.MenSaveAs = NewMenuItem("MenSaveAs", Keys.None, this.MenSave_Click);
+            this.MenOpenFromFile = NewMenuItem("MenOpenFromFile", Keys.None, this.MenOpenFromFile_Click);
+            this.MenAttachToFile = NewMenuItem("MenAttachToFile", Keys.None, this.MenAttachToFile_Click);
+            this.MenExportText = NewMenuItem("MenExportText", Keys.None, this.MenExport_Click);
+            this.MenExportHtml = NewMenuItem("MenExportHtml", Keys.None, this.MenExport_Click);
             this.MenClose = NewMenuItem("MenClose", Keys.None, this.MenClose_Click);
             this.MenExit = NewMenuItem("MenExit", Keys.Alt | Keys.F4, this.MenExit_Click);
             this.MenEdit = NewMenuItem("MenEdit", Keys.None, null);
@@ -594,6 +686,9 @@ namespace PasswordDB
             this.MenAddTable = NewMenuItem("MenAddTable", Keys.None, this.MenAdd_Click);
             this.MenAddFile = NewMenuItem("MenAddFile", Keys.None, this.MenAddFile_Click);
             this.MenDelete = NewMenuItem("MenDelete", Keys.None, this.MenDelete_Click);
+            this.MenCopy = NewMenuItem("MenCopy", Keys.Control | Keys.Shift | Keys.C, this.MenCopy_Click);
+            this.MenCopyText = NewMenuItem("MenCopyText", Keys.None, this.MenCopy_Click);
+            this.MenPaste = NewMenuItem("MenPaste", Keys.Control | Keys.Shift | Keys.V, this.MenPaste_Click);
             this.MenFind = NewMenuItem("MenFind", Keys.Control | Keys.F, this.MenFind_Click);
             this.MenFindNext = NewMenuItem("MenFindNext", Keys.F3, this.MenFindNext_Click);
             this.MenTableOptions = NewMenuItem("MenTableOptions", Keys.None, this.MenTableOptions_Click);
@@ -615,11 +710,12 @@ namespace PasswordDB
             this.MenMain.Items.AddRange(new ToolStripItem[] { this.MenFile, this.MenEdit, this.MenExtras });
             this.MenMain.Name = "MenMain";
             this.MenFile.DropDownItems.AddRange(new ToolStripItem[] {
-                this.MenNew, this.MenOpen, this.MenSave, this.MenSaveAs, this.MenClose, new ToolStripSeparator(), this.MenExit });
+                this.MenNew, this.MenOpen, this.MenOpenFromFile, this.MenSave, this.MenSaveAs, new ToolStripSeparator(), this.MenAttachToFile,
+                this.MenExportText, this.MenExportHtml, new ToolStripSeparator(), this.MenClose, this.MenExit });
             this.MenFile.DropDownOpening += new EventHandler(this.MenFile_DropDownOpening);
             this.MenEdit.DropDownItems.AddRange(new ToolStripItem[] {
                 this.MenAddFolder, this.MenAddSubfolder, this.MenAddEntry, this.MenAddKey, this.MenAddFile, this.MenAddTable, new ToolStripSeparator(),
-                this.MenDelete, new ToolStripSeparator(), this.MenFind, this.MenFindNext, new ToolStripSeparator(), this.MenTableOptions, this.MenExportTable, new ToolStripSeparator(),
+                this.MenDelete, new ToolStripSeparator(), this.MenCopy, this.MenCopyText, this.MenPaste, new ToolStripSeparator(), this.MenFind, this.MenFindNext, new ToolStripSeparator(), this.MenTableOptions, this.MenExportTable, new ToolStripSeparator(),
                 this.MenSaveAttachedFile, this.MenOpenAttachedFile });
             this.MenEdit.DropDownOpening += new EventHandler(this.MenEdit_DropDownOpening);
             this.MenExtras.DropDownItems.AddRange(new ToolStripItem[] { this.MenOptions, this.MenLock });
