@@ -86,6 +86,7 @@ namespace PasswordDB
         private ToolStripStatusLabel StsFile;
         private NotifyIcon NtiTray;
         private Timer TmrLock;
+        private Timer TmrMutex;
         private OpenFileDialog OpdFile;
 
         public FrmPasswordDB(ClassMutex tMutex)
@@ -362,6 +363,33 @@ namespace PasswordDB
                 OpenSafe(m_tOptions.m_sStartupFile);
             if (m_tOptions.m_bShowTrayIcon && m_tOptions.m_bSendToTrayOnStartup)
                 SendToTray();
+        }
+
+        /// <summary>
+        /// Answers a second start: takes its files and the request to be shown, which saves the
+        /// answer it waits for, comes to the front and opens the files.
+        /// </summary>
+        public void CheckMutex()
+        {
+            // The file is read every time: its time stamp has whole seconds, so a start within the
+            // second of the last write would go unseen.
+            if (!m_tMutex.IsMutexEnabled() || !m_tMutex.IsResponseRequired(false, true))
+                return;
+            List<string> lsFiles = m_tMutex.GetFilesToLoad(true);
+            if (m_tMutex.GetWindowMustBeShown(true))
+            {
+                Show();
+                if (WindowState == FormWindowState.Minimized)
+                    WindowState = FormWindowState.Normal;
+                Activate();
+            }
+            foreach (string sFile in lsFiles)
+                OpenSafe(sFile);
+        }
+
+        private void TmrMutex_Tick(object sender, EventArgs e)
+        {
+            CheckMutex();
         }
 
         private void FrmPasswordDB_MdiChildActivate(object sender, EventArgs e)
@@ -703,6 +731,7 @@ namespace PasswordDB
             this.StsFile = new ToolStripStatusLabel();
             this.NtiTray = new NotifyIcon();
             this.TmrLock = new Timer();
+            this.TmrMutex = new Timer();
             this.OpdFile = new OpenFileDialog();
             this.MenMain.SuspendLayout();
             this.SuspendLayout();
@@ -740,6 +769,10 @@ namespace PasswordDB
             this.TmrLock.Interval = 1000;
             this.TmrLock.Enabled = true;
             this.TmrLock.Tick += new EventHandler(this.TmrLock_Tick);
+
+            this.TmrMutex.Interval = 500;
+            this.TmrMutex.Enabled = true;
+            this.TmrMutex.Tick += new EventHandler(this.TmrMutex_Tick);
 
             this.AutoScaleDimensions = new SizeF(96F, 96F);
             this.AutoScaleMode = AutoScaleMode.Dpi;

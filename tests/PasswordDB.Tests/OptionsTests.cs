@@ -4,6 +4,9 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
+// Windows Forms under Mono is not safe to drive from several threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace PasswordDB.Tests
 {
     /// <summary>
