@@ -335,12 +335,6 @@ namespace PasswordDB
             Activate();
         }
 
-        private void FrmPasswordDB_Resize(object sender, EventArgs e)
-        {
-            if (WindowState == FormWindowState.Minimized && m_tOptions.m_bShowTrayIcon)
-                SendToTray();
-        }
-
         private void FrmPasswordDB_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (!m_bExit && e.CloseReason == CloseReason.UserClosing && m_tOptions.m_bShowTrayIcon && m_tOptions.m_bSendToTrayOnClose)
@@ -786,7 +780,6 @@ namespace PasswordDB
             this.Name = "FrmPasswordDB";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Shown += new EventHandler(this.FrmPasswordDB_Shown);
-            this.Resize += new EventHandler(this.FrmPasswordDB_Resize);
             this.MdiChildActivate += new EventHandler(this.FrmPasswordDB_MdiChildActivate);
             this.FormClosing += new FormClosingEventHandler(this.FrmPasswordDB_FormClosing);
             this.FormClosed += new FormClosedEventHandler(this.FrmPasswordDB_FormClosed);

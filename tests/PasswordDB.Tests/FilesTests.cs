@@ -11,22 +11,8 @@ namespace PasswordDB.Tests
     /// <summary>
     /// Attached files: added to a safe, kept through saving, saved out, opened, previewed.
     /// </summary>
-    public class FilesTests : IDisposable
+    public class FilesTests : WindowTests
     {
-        readonly string m_sFolder = Path.Combine(Path.GetTempPath(), "pdbtest_" + Guid.NewGuid().ToString("N"));
-        readonly FrmPasswordDB m_tMain = OptionsTests.NewMainWindow();
-
-        public FilesTests()
-        {
-            Directory.CreateDirectory(m_sFolder);
-            m_tMain.GetOptions().m_bConfirmChanges = false;
-        }
-
-        public void Dispose()
-        {
-            m_tMain.Dispose();
-            Directory.Delete(m_sFolder, true);
-        }
 
         string WriteFile(string sName, byte[] baContent)
         {

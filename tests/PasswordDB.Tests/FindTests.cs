@@ -9,16 +9,8 @@ namespace PasswordDB.Tests
     /// <summary>
     /// FrmFind on a safe, each hit shown by the safe's window.
     /// </summary>
-    public class FindTests : IDisposable
+    public class FindTests : WindowTests
     {
-        readonly FrmPasswordDB m_tMain = OptionsTests.NewMainWindow();
-
-        public void Dispose()
-        {
-            m_tMain.GetOptions().m_bConfirmChanges = false;
-            m_tMain.Dispose();
-        }
-
         [Fact]
         public void EachHitIsSelectedInItsField()
         {

@@ -4,39 +4,13 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Windows Forms under Mono is not safe to drive from several threads at once.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace PasswordDB.Tests
 {
     /// <summary>
     /// The settings: their INI file, and their effect on the main window and its safes.
     /// </summary>
-    public class OptionsTests : IDisposable
+    public class OptionsTests : WindowTests
     {
-        readonly string m_sFolder = Path.Combine(Path.GetTempPath(), "pdbtest_" + Guid.NewGuid().ToString("N"));
-
-        public OptionsTests()
-        {
-            Directory.CreateDirectory(m_sFolder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(m_sFolder, true);
-        }
-
-        /// <summary>
-        /// The main window as Program makes it, with no files on its command line.
-        /// </summary>
-        internal static FrmPasswordDB NewMainWindow()
-        {
-            FrmPasswordDB tMain = new FrmPasswordDB(new ClassMutex(true, "utf-8"));
-            tMain.GetOptions().m_saArgs = new[] { "PasswordDB.exe" };
-            tMain.Show();
-            return tMain;
-        }
-
         [Fact]
         public void SettingsWrittenAndReadBack()
         {
@@ -89,34 +63,30 @@ namespace PasswordDB.Tests
         [Fact]
         public void NewEntriesAreNamedFromTheNewEntryValue()
         {
-            FrmPasswordDB tMain = NewMainWindow();
-            tMain.GetOptions().m_bEnableNewEntryValues = true;
-            tMain.GetOptions().m_sNewEntryValue = "Log %YYYY-%MM-%DD %HH:%NN";
+            m_tMain.GetOptions().m_bEnableNewEntryValues = true;
+            m_tMain.GetOptions().m_sNewEntryValue = "Log %YYYY-%MM-%DD %HH:%NN";
             DateTime tBefore = DateTime.Now;
-            FrmChild tChild = tMain.NewSafe();
+            FrmChild tChild = m_tMain.NewSafe();
             tChild.AddSimpleEntry();
             DateTime tAfter = DateTime.Now;
 
             string sName = tChild.GetTree().GetEntryName(0);
             Assert.Contains(sName, new[] { tBefore, tAfter }.Select(t => "Log " + t.ToString("yyyy-MM-dd HH:mm")));
-            tMain.Dispose();
         }
 
         [Fact]
         public void LockedSafeShowsAgainOnlyWithItsPassword()
         {
-            FrmPasswordDB tMain = NewMainWindow();
-            FrmChild tChild = tMain.NewSafe();
+            FrmChild tChild = m_tMain.NewSafe();
             Assert.True(tChild.SaveTree(Path.Combine(m_sFolder, "safe.apw"), "right"));
 
-            tMain.Lock();
+            m_tMain.Lock();
             Assert.False(tChild.Visible);
-            Assert.False(tMain.UnlockChild(tChild, "wrong"));
+            Assert.False(m_tMain.UnlockChild(tChild, "wrong"));
             Assert.False(tChild.Visible);
-            Assert.True(tMain.UnlockChild(tChild, "right"));
+            Assert.True(m_tMain.UnlockChild(tChild, "right"));
             Assert.True(tChild.Visible);
-            Assert.False(tMain.UnlockChild(tChild, "right"));
-            tMain.Dispose();
+            Assert.False(m_tMain.UnlockChild(tChild, "right"));
         }
 
         [Fact]
@@ -126,9 +96,8 @@ namespace PasswordDB.Tests
             byte[] baContent = Enumerable.Range(0, 256).Select(i => (byte)i).ToArray();
             File.WriteAllBytes(sAttachment, baContent);
 
-            FrmPasswordDB tMain = NewMainWindow();
-            ClassOptions tOptions = tMain.GetOptions();
-            FrmChild tChild = tMain.NewSafe();
+            ClassOptions tOptions = m_tMain.GetOptions();
+            FrmChild tChild = m_tMain.NewSafe();
             ClassTree tTree = tChild.GetTree();
             ClassTreeData tNodeData = tTree.AddFileToTreeViewBegin("data.bin", sAttachment, false);
             tTree.AddFileToTreeViewEnd(tNodeData.Folder, sAttachment, ref tNodeData);
@@ -141,23 +110,22 @@ namespace PasswordDB.Tests
             tOptions.m_bBase64Strings = false;
             tOptions.m_bBinarySaving = false;
             tOptions.m_sCharset = "iso-8859-1";
-            tMain.ApplyOptions(true, sOldCharset);
+            m_tMain.ApplyOptions(true, sOldCharset);
             Assert.Equal("iso-8859-1", tTree.GetCharset());
             Assert.False(tTree.GetBinarySaveMode());
             Assert.Equal(baContent, tTree.GetData(0));
 
             string sFile = Path.Combine(m_sFolder, "safe.apw");
             Assert.True(tChild.SaveTree(sFile, "pw"));
-            FrmChild tLoaded = new FrmChild(tMain.Font, new ClassInit(false, "utf-8"), tOptions);
+            FrmChild tLoaded = new FrmChild(m_tMain.Font, new ClassInit(false, "utf-8"), tOptions);
             Assert.Equal(ClassTree.LoadResult.Done, tLoaded.LoadTree(sFile, "pw"));
             Assert.Equal(baContent, tLoaded.GetTree().GetData(0));
             Assert.Equal("Über", tLoaded.GetTree().GetTable(1).GetValue(0, ClassTree.SPECIAL_ROWS));
 
             tOptions.m_bBase64Strings = true;
-            tMain.ApplyOptions(false, "iso-8859-1");
+            m_tMain.ApplyOptions(false, "iso-8859-1");
             Assert.Equal(baContent, tTree.GetData(0));
             Assert.Equal(Convert.ToBase64String(baContent), tTree.GetValue(ClassTree.TREE_INDEX_DATA, 0));
-            tMain.Dispose();
         }
     }
 }

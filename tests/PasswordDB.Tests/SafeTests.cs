@@ -9,25 +9,11 @@ namespace PasswordDB.Tests
     /// <summary>
     /// A safe made, saved and opened again through FrmChild, as the main window does it.
     /// </summary>
-    public class SafeTests : IDisposable
+    public class SafeTests : WindowTests
     {
-        readonly string m_sFolder = Path.Combine(Path.GetTempPath(), "pdbtest_" + Guid.NewGuid().ToString("N"));
-        readonly ClassOptions m_tOptions = new ClassOptions();
-        readonly ClassInit m_tLanguage = new ClassInit(false, "utf-8");
-
-        public SafeTests()
-        {
-            Directory.CreateDirectory(m_sFolder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(m_sFolder, true);
-        }
-
         FrmChild NewChild()
         {
-            return new FrmChild(new System.Drawing.Font("Arial", 9F), m_tLanguage, m_tOptions);
+            return new FrmChild(m_tMain.Font, new ClassInit(false, "utf-8"), m_tMain.GetOptions());
         }
 
         int Row(ClassTree tTree, string sName)
@@ -83,7 +69,7 @@ namespace PasswordDB.Tests
         [Fact]
         public void SafeInTextFormOpensToo()
         {
-            m_tOptions.m_bBinarySaving = false;
+            m_tMain.GetOptions().m_bBinarySaving = false;
             string sFile = SaveSampleSafe("");
 
             FrmChild tChild = NewChild();
@@ -114,7 +100,7 @@ namespace PasswordDB.Tests
         [Fact]
         public void KeyFileFromThePasswordDialogOpensTheSafe()
         {
-            ClassPasswordGenerator tGenerator = new ClassPasswordGenerator(m_tOptions.GetCharsetEncodingName(m_tOptions.m_sCharset));
+            ClassPasswordGenerator tGenerator = new ClassPasswordGenerator(m_tMain.GetOptions().GetCharsetEncodingName(m_tMain.GetOptions().m_sCharset));
             string sKeyFile = Path.Combine(m_sFolder, "safe" + ClassPasswordGenerator.PASSGEN_FILEEXTENSION_KEY);
             Assert.True(tGenerator.SavePasswordFile(sKeyFile, "Kéy-Pässword 1"));
             string sFile = SaveSampleSafe("Kéy-Pässword 1");

@@ -9,22 +9,8 @@ namespace PasswordDB.Tests
     /// <summary>
     /// Table items: edited as FrmTableOptions edits them, shown, sorted, kept and exported.
     /// </summary>
-    public class TablesTests : IDisposable
+    public class TablesTests : WindowTests
     {
-        readonly string m_sFolder = Path.Combine(Path.GetTempPath(), "pdbtest_" + Guid.NewGuid().ToString("N"));
-        readonly FrmPasswordDB m_tMain = OptionsTests.NewMainWindow();
-
-        public TablesTests()
-        {
-            Directory.CreateDirectory(m_sFolder);
-            m_tMain.GetOptions().m_bConfirmChanges = false;
-        }
-
-        public void Dispose()
-        {
-            m_tMain.Dispose();
-            Directory.Delete(m_sFolder, true);
-        }
 
         /// <summary>
         /// A new table given 3 headings and 4 rows, as the OK of FrmTableOptions hands them on.

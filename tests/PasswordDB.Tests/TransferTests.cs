@@ -10,22 +10,8 @@ namespace PasswordDB.Tests
     /// <summary>
     /// A safe going out and in: export, hidden in a carrier file, copied and pasted.
     /// </summary>
-    public class TransferTests : IDisposable
+    public class TransferTests : WindowTests
     {
-        readonly string m_sFolder = Path.Combine(Path.GetTempPath(), "pdbtest_" + Guid.NewGuid().ToString("N"));
-        readonly FrmPasswordDB m_tMain = OptionsTests.NewMainWindow();
-
-        public TransferTests()
-        {
-            Directory.CreateDirectory(m_sFolder);
-            m_tMain.GetOptions().m_bConfirmChanges = false;
-        }
-
-        public void Dispose()
-        {
-            m_tMain.Dispose();
-            Directory.Delete(m_sFolder, true);
-        }
 
         /// <summary>
         /// A folder "Mail" holding a key and a table with a cell.
