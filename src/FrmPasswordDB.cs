@@ -574,6 +574,9 @@ namespace PasswordDB
             m_tFindForm.CenterToForm(this);
             m_tFindForm.SelectInFindControl = tChild.SelectInFindControl;
             m_tFindForm.CloseFormDelegate = () => m_tFindForm = null;
+            // The dialog searches this safe only, so it closes with it.
+            FrmFind tFind = m_tFindForm;
+            tChild.FormClosed += (sender, e) => { if (!tFind.IsDisposed) tFind.Close(); };
             m_tFindForm.Show(this);
             return m_tFindForm;
         }
