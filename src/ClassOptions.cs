@@ -207,22 +207,11 @@ namespace PasswordDB
 
         #region helpers
         /// <summary>
-        /// Scales a value at 96 DPI up for the screen, as ClassTree does.
+        /// Scales a value at 96 DPI up for the screen, with ClassTree's own scaling.
         /// </summary>
         public int CalcDPIValue(int iOriginValue)
         {
-            int iActual = ClassTreeData.TREEDATA_DPI_DEF;
-            try
-            {
-                using (Graphics tGraphics = Graphics.FromHwnd(IntPtr.Zero))
-                    iActual = (int)tGraphics.DpiX;
-            }
-            catch (Exception)
-            {
-            }
-            if (iActual > ClassTreeData.TREEDATA_DPI_DEF)
-                return iOriginValue * iActual / ClassTreeData.TREEDATA_DPI_DEF;
-            return iOriginValue;
+            return new ClassTree(null, m_sCharsetInternal).CalcDPIValue(iOriginValue);
         }
 
         /// <summary>
