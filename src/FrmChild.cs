@@ -541,7 +541,9 @@ namespace PasswordDB
             try
             {
                 if (sFile != null)
-                    Process.Start(new ProcessStartInfo(sFile) { UseShellExecute = true });
+                    Process.Start(Environment.OSVersion.Platform == PlatformID.Unix
+                        ? new ProcessStartInfo("xdg-open", "\"" + sFile + "\"") { UseShellExecute = false }
+                        : new ProcessStartInfo(sFile) { UseShellExecute = true });
             }
             catch (Exception)
             {

@@ -96,6 +96,40 @@ namespace PasswordDB.Tests
         }
 
         [Fact]
+        public void OpenAttachedFileHandsACopyToXdgOpen()
+        {
+            string sBin = Path.Combine(m_sFolder, "bin");
+            string sOpened = Path.Combine(m_sFolder, "opened.txt");
+            Directory.CreateDirectory(sBin);
+            File.WriteAllText(Path.Combine(sBin, "xdg-open"), "#!/bin/sh\ncp \"$1\" \"" + sOpened + ".part\" && mv \"" + sOpened + ".part\" \"" + sOpened + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(sBin, "xdg-open") + "\"").WaitForExit();
+            string sPath = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", sBin + Path.PathSeparator + sPath);
+            try
+            {
+                FrmChild tChild = m_tMain.NewSafe();
+                tChild.AddFile(WriteFile("note.txt", new byte[] { 72, 105, 10 }));
+                bool bMessage = false;
+                using (Timer tTimer = new Timer { Interval = 3000 })
+                {
+                    // closes the could-not-open message, should it show, so that the test fails instead of waiting
+                    tTimer.Tick += (s, e) => { foreach (Form tForm in Application.OpenForms.OfType<FrmMessageBox>().ToList()) { bMessage = true; tForm.Close(); } };
+                    tTimer.Start();
+                    tChild.OpenAttachedFile();
+                }
+                Assert.False(bMessage);
+                for (int i = 0; i < 100 && !File.Exists(sOpened); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Equal(new byte[] { 72, 105, 10 }, File.ReadAllBytes(sOpened));
+                tChild.Close();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", sPath);
+            }
+        }
+
+        [Fact]
         public void TemporaryFileIsGoneWhenTheSafeCloses()
         {
             m_tMain.GetOptions().m_bShredTemporaryFiles = true;
