@@ -71,10 +71,9 @@ namespace PasswordDB
             // InitMutex returns false if the executable does not exist. That result is ignored
             // here, so the file name may stay unset.
             InitMutex(sExeFileName, sStoragePath);
-            // Checking for the file and then creating it are two separate steps. Two instances
-            // starting at the same moment can both see no file and both report that they created
-            // the mutex.
-            if (File.Exists(m_sMutexFileName))
+            // The file is checked for and created in one step, so of two instances starting at
+            // the same moment only one creates the mutex.
+            if (!CreateMutexFile())
             {
                 // The second instance takes over the running instance's data, including its stamp
                 // and file list.
@@ -212,6 +211,23 @@ namespace PasswordDB
             catch (Exception)
             {
                 return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// create the mutex file, unless it exists already.
+        /// </summary>
+        /// <returns>false only if the file existed already</returns>
+        private bool CreateMutexFile()
+        {
+            try
+            {
+                new FileStream(m_sMutexFileName, FileMode.CreateNew).Dispose();
+            }
+            catch (Exception)
+            {
+                return !File.Exists(m_sMutexFileName);
             }
             return true;
         }

@@ -2199,7 +2199,7 @@ namespace PasswordDB
         {
           if (!FolderIsRootFolder(tNodeData.Folder))
           {
-            sRoot = GetFolder(tNodeData.Folder);
+            sRoot = FolderAddSeparator(GetFolder(tNodeData.Folder));
           }
           else
           {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -69,6 +70,30 @@ namespace PasswordDB.Tests
             string sMutexFile = Directory.GetFiles(m_sFolder, "*" + ClassMutex.MUTEX_TRAIL).Single();
             tMain.Close();
             Assert.False(File.Exists(sMutexFile));
+        }
+
+        [Fact]
+        public void StartsAtTheSameMomentLeaveOneOwner()
+        {
+            for (int iRound = 0; iRound < 20; iRound++)
+            {
+                ClassMutex[] taMutexes = Enumerable.Range(0, 4).Select(i => new ClassMutex(true, "utf-8")).ToArray();
+                bool[] baCreated = new bool[taMutexes.Length];
+                using (Barrier tBarrier = new Barrier(taMutexes.Length))
+                {
+                    Thread[] taThreads = Enumerable.Range(0, taMutexes.Length).Select(i => new Thread(() =>
+                    {
+                        tBarrier.SignalAndWait();
+                        baCreated[i] = taMutexes[i].CreateMutex(m_sExe, m_sFolder);
+                    })).ToArray();
+                    foreach (Thread tThread in taThreads)
+                        tThread.Start();
+                    foreach (Thread tThread in taThreads)
+                        tThread.Join();
+                }
+                Assert.Equal(1, baCreated.Count(b => b));
+                Assert.True(taMutexes[Array.IndexOf(baCreated, true)].FreeMutex());
+            }
         }
 
         [Fact]

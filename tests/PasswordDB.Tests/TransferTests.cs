@@ -96,6 +96,15 @@ namespace PasswordDB.Tests
             Assert.Equal(new[] { "Mail", "Mail<>New key<>", "Mail<>New table<>", "Mail0", "Mail0<>New key<>", "Mail0<>New table<>" }, Paths(tSource.GetTree()));
             Assert.Equal("cellvalue", tSource.GetTree().GetTable(tSource.GetTree().GetIndexFromFolder("Mail0<>New table<>")).GetValue(1, ClassTree.SPECIAL_ROWS + 1));
 
+            // beside a key two folders deep
+            tTarget.GetTreeView().SelectedNode = null;
+            tTarget.AddFolder(false);
+            tTarget.AddFolder(true);
+            tTarget.AddKey();
+            Assert.Contains("New folder<>New folder<>New key<>", Paths(tTarget.GetTree()));
+            Assert.True(tTarget.PasteText(sCopy));
+            Assert.Contains("New folder<>New folder<>Mail<>New key<>", Paths(tTarget.GetTree()));
+
             Assert.False(tSource.PasteText("just some text"));
             Assert.Equal(6, tSource.GetTree().GetRows());
         }
