@@ -588,6 +588,7 @@ namespace PasswordDB
             this.CbbFind.Size = new System.Drawing.Size( 215, 23 );
             this.CbbFind.TabIndex = 1;
             this.CbbFind.KeyDown += new System.Windows.Forms.KeyEventHandler( this.CbbFind_KeyDown );
+            this.CbbFind.TextChanged += new System.EventHandler( this.CbbFind_TextChanged );
             // 
             // FrmFind
             // 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -50,6 +51,20 @@ namespace PasswordDB.Tests
                 Assert.True(tFind.FindNextTreeEntry(tFind.GetCurrentNodeIndex()));
 
             Assert.Equal(new[] { "Comment:word", "Table:a Word in a cell", "Name:Word", "User:word", "Comment:word" }, lsHits);
+
+            // Enter in the box after the term is changed searches the new term from the start
+            ComboBox tBox = (ComboBox)tFind.Controls.Find("CbbFind", true).Single();
+            MethodInfo tKeyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            tBox.Text = "line one";
+            using (Timer tTimer = new Timer { Interval = 3000 })
+            {
+                // closes the not-found message, should it show, so that the test fails instead of waiting
+                tTimer.Tick += (s, e) => { foreach (Form tForm in Application.OpenForms.Cast<Form>().Where(t => t.Modal).ToList()) tForm.Close(); };
+                tTimer.Start();
+                tKeyDown.Invoke(tBox, new object[] { new KeyEventArgs(Keys.Return) });
+            }
+            Assert.Equal("line one", tBox.Items[0]);
+            Assert.Equal("Comment:line one", lsHits.Last());
         }
     }
 }
