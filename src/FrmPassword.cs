@@ -160,7 +160,7 @@ namespace PasswordDB
                         // Any read error is ignored and the password field keeps its old content.
                         // The whole file content, including any trailing line break, becomes the
                         // password.
-                        EdtPassword.Text = File.ReadAllText(OpdFile.FileName);
+                        EdtPassword.Text = File.ReadAllText(OpdFile.FileName, Encoding.GetEncoding(m_tOptions.GetCharsetEncodingName(m_tOptions.m_sCharset)));
                     }
                     catch (Exception)
                     {
@@ -219,7 +219,9 @@ namespace PasswordDB
 
                 // Get password from generation.
                 EdtPassword.Text = tDlg.GetPassword();
+                EdtConfirmation.Text = EdtPassword.Text;
             }
+            tDlg.Dispose();
         }
 
         /// <summary>

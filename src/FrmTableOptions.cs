@@ -157,6 +157,10 @@ m_iWidth = 60;
 // The column heading table always has exactly one row, holding one heading per column.
 m_tTableColumns.RedefineTable(iColumns, 1);
 m_tTableData.RedefineTable(iColumns, iRows);
+if(m_iSelectedRow >= iRows)
+{
+m_iSelectedRow = iRows - 1;
+}
 
 
 this.InitForm();
@@ -201,6 +205,11 @@ EventArgs e)
 if(m_iSelectedRow < m_tTableData.GetRows())
 {
 m_tTableData.DeleteRow(m_iSelectedRow);
+// Deleting the last row selects the one before it.
+if((m_iSelectedRow > 0) && (m_iSelectedRow >= m_tTableData.GetRows()))
+{
+m_iSelectedRow--;
+}
 this.FillDataEdits();
 }
 }
@@ -297,6 +306,7 @@ if(m_tlColumnLabels != null)
 for(int i = 1; i < m_tlColumnLabels.Count; i++)
 {
 this.TabColumns.Controls.Remove(m_tlColumnLabels[i]);
+m_tlColumnLabels[i].Dispose();
 }
 }
 
@@ -306,6 +316,7 @@ if(m_tlColumnEdits != null)
 for(int i = 1; i < m_tlColumnEdits.Count; i++)
 {
 this.TabColumns.Controls.Remove(m_tlColumnEdits[i]);
+m_tlColumnEdits[i].Dispose();
 }
 }
 
@@ -386,6 +397,7 @@ if(m_tlDataLabels != null)
 for(int i = 1; i < m_tlDataLabels.Count; i++)
 {
 this.TabData.Controls.Remove(m_tlDataLabels[i]);
+m_tlDataLabels[i].Dispose();
 }
 }
 
@@ -395,6 +407,7 @@ if(m_tlDataEdits != null)
 for(int i = 1; i < m_tlDataEdits.Count; i++)
 {
 this.TabData.Controls.Remove(m_tlDataEdits[i]);
+m_tlDataEdits[i].Dispose();
 }
 }
 

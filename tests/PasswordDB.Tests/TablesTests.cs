@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -69,6 +70,35 @@ namespace PasswordDB.Tests
             Assert.Equal(new[] { "Name", "Age", "City" }, tLoadedView.Columns.Cast<ColumnHeader>().Select(c => c.Text));
             Assert.Equal(new[] { "Bob", "dave", "Carol", "alice" }, Column(tLoadedView, 0));
             Assert.Equal(new[] { "Oslo", "Paris", "Berlin", "Rome" }, Column(tLoadedView, 2));
+        }
+
+        [Fact]
+        public void RowEditsFollowDeletedAndDroppedRows()
+        {
+            FrmChild tChild = NewSafeWithTable();
+            ClassTable tColumns, tData;
+            int iWidth;
+            tChild.GetTableParts(tChild.GetSelectedTableRow(), out tColumns, out tData, out iWidth);
+            FrmTableOptions tDlg = new FrmTableOptions(tChild.Font, new ClassInit(false, "utf-8"), m_tMain.GetOptions());
+            tDlg.SetTable(ref tColumns, ref tData, iWidth, 3);
+            tDlg.SetDataEditMode();
+            tDlg.Show();
+            MethodInfo tClick = typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
+            Func<string, Control> Find = sName => tDlg.Controls.Find(sName, true).Single();
+
+            // the last row deleted: the edits show the row before it
+            tClick.Invoke(Find("BtnDeleteRow"), new object[] { EventArgs.Empty });
+            Assert.Equal("3/3", Find("LblRowValue").Text);
+            Find("EdtData").Text = "Eve";
+            Assert.Equal("Eve", tData.GetValue(0, 2));
+
+            // fewer rows applied: the edits show the last one left
+            Find("CbbRows").Text = "2";
+            tClick.Invoke(Find("BtnTableSettingsApply"), new object[] { EventArgs.Empty });
+            Assert.Equal("2/2", Find("LblRowValue").Text);
+            Find("EdtData").Text = "Fay";
+            Assert.Equal("Fay", tData.GetValue(0, 1));
+            tDlg.Dispose();
         }
 
         [Fact]
