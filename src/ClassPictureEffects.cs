@@ -506,9 +506,9 @@ namespace PasswordDB
                         // right, shifted by 128, so equal neighbours give mid-grey. The work is in
                         // place, top to bottom, so the row below is still unchanged when it is
                         // read.
-                        pPixelLine1[(x * PIXEL_BYTES)] = ((byte)Math.Min(pPixelLine1[(x * PIXEL_BYTES)] - pPixelLine2[((x + 1) * PIXEL_BYTES)] + 128, 255));
-                        pPixelLine1[(x * PIXEL_BYTES) + 1] = ((byte)Math.Min(pPixelLine1[(x * PIXEL_BYTES) + 1] - pPixelLine2[((x + 1) * PIXEL_BYTES) + 1] + 128, 255));
-                        pPixelLine1[(x * PIXEL_BYTES) + 2] = ((byte)Math.Min(pPixelLine1[(x * PIXEL_BYTES) + 2] - pPixelLine2[((x + 1) * PIXEL_BYTES) + 2] + 128, 255));
+                        pPixelLine1[(x * PIXEL_BYTES)] = ((byte)Math.Max(Math.Min(pPixelLine1[(x * PIXEL_BYTES)] - pPixelLine2[((x + 1) * PIXEL_BYTES)] + 128, 255), 0));
+                        pPixelLine1[(x * PIXEL_BYTES) + 1] = ((byte)Math.Max(Math.Min(pPixelLine1[(x * PIXEL_BYTES) + 1] - pPixelLine2[((x + 1) * PIXEL_BYTES) + 1] + 128, 255), 0));
+                        pPixelLine1[(x * PIXEL_BYTES) + 2] = ((byte)Math.Max(Math.Min(pPixelLine1[(x * PIXEL_BYTES) + 2] - pPixelLine2[((x + 1) * PIXEL_BYTES) + 2] + 128, 255), 0));
                     }
                 }
 
@@ -549,12 +549,12 @@ namespace PasswordDB
                 BitmapData tBitmapData = tBitmap.LockBits(new Rectangle(0, 0, tBitmap.Width, tBitmap.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 
                 byte btTemp;
-                for (int y = 0; y < tBitmapData.Height - 1; ++y)
+                for (int y = 0; y < tBitmapData.Height; ++y)
                 {
                     //Calcular posición de la línea a partir del puntero inicial:
                     byte* pPixelLine = (byte*)(void*)tBitmapData.Scan0 + (y * tBitmapData.Stride);
 
-                    for (int x = 0; x < tBitmapData.Width - 1; ++x)
+                    for (int x = 0; x < tBitmapData.Width; ++x)
                     {
                         //Cambio de componentes:
                         btTemp = pPixelLine[(x * PIXEL_BYTES) + 2];
@@ -826,14 +826,15 @@ namespace PasswordDB
                 BitmapData tBitmapData = tBitmap.LockBits(new Rectangle(0, 0, tBitmap.Width, tBitmap.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 
                 int iBlue, iGreen, iRed;
-                // The loops start at 1 because each pixel reads its upper-left neighbour; the
-                // first row and the first column stay unchanged.
-                for (int y = 1; y < (tBitmapData.Height); ++y)
+                // The loops end at 1 because each pixel reads its upper-left neighbour; the
+                // first row and the first column stay unchanged. They run from the bottom right,
+                // so that neighbour is still unchanged when it is read.
+                for (int y = tBitmapData.Height - 1; y >= 1; --y)
                 {
                     byte* pPixelLinePrev = (byte*)(void*)tBitmapData.Scan0 + ((y - 1) * tBitmapData.Stride);
                     byte* pPixelLine = (byte*)(void*)tBitmapData.Scan0 + (y * tBitmapData.Stride);
 
-                    for (int x = 1; x < (tBitmapData.Width); ++x)
+                    for (int x = tBitmapData.Width - 1; x >= 1; --x)
                     {
                         //Filtro:
                         iRed = (int)(pPixelLine[(x * PIXEL_BYTES)] + 0.5 * (pPixelLine[(x * PIXEL_BYTES)] - pPixelLinePrev[((x - 1) * PIXEL_BYTES)]));
@@ -960,7 +961,12 @@ namespace PasswordDB
                     iWhitePoint--;
                 }
 
-                //Normalization factor:
+                //Normalization factor; an image of one level keeps its colours:
+                if (iWhitePoint == iBlackPoint)
+                {
+                    iBlackPoint = 0;
+                    iWhitePoint = 255;
+                }
                 dFactor = 255.0 / (iWhitePoint - iBlackPoint);
 
 
@@ -1005,6 +1011,7 @@ namespace PasswordDB
                 //Unlock the bitmap data:
                 tSource.UnlockBits(tSourceData);
                 tDest.UnlockBits(tDestinationData);
+                tSource.Dispose();
 
                 m_tImage = tDest;
                 return true;
@@ -1229,11 +1236,10 @@ namespace PasswordDB
                     {
                         // The channel average divided by the step indexes the character set, dark
                         // pixels first: 0 maps to '@' and 255 to 255/31 = 8, the space. With sets
-                        // whose length does not divide evenly, the index can pass the last
-                        // character; with 100 characters it reaches 127, and that throws and
-                        // returns false.
+                        // whose length does not divide evenly, the index could pass the last
+                        // character (127 with 100 characters), so it stops at the last one.
                         iResult = (pPixelLine[(x * PIXEL_BYTES)] + pPixelLine[(x * PIXEL_BYTES) + 1] + pPixelLine[(x * PIXEL_BYTES) + 2]) / 3;
-                        iResult = iResult / iMin;
+                        iResult = Math.Min(iResult / iMin, m_sASCIICharacters.Length - 1);
                         sbConvert.Append(m_sASCIICharacters[iResult]);
                     }
 
@@ -1243,6 +1249,7 @@ namespace PasswordDB
 
                 //Unlock the bitmap data:
                 tBitmap.UnlockBits(tBitmapData);
+                tBitmap.Dispose();
 
                 //Save file:
                 File.WriteAllText(sFileName, sbConvert.ToString());

@@ -525,7 +525,7 @@ namespace PasswordDB
     public bool ExportToHtmlFile(string sFileName, string sFontName, bool bExportFilesToo)
     {
       string sEntry, sPath, sPath2, sFile, sExt;
-      StringBuilder sb = new StringBuilder("");
+      StringBuilder sb = new StringBuilder(TREE_EXPORT_HTML_HEAD + Path.GetFileNameWithoutExtension(sFileName) + TREE_EXPORT_HTML_HEAD2);
       int iCount = 0;
       int iImage;
 
@@ -570,6 +570,7 @@ namespace PasswordDB
           sb.Append(sEntry);
           SaveStringToFile(sb.ToString(), sFileName, false);
         } // for (int i = 0; i < GetRows(); i++)
+        SaveStringToFile(sb.ToString() + TREE_EXPORT_HTML_TAIL, sFileName, false);
       }
       catch (Exception) // exception handling for all unexpected and fatal exceptions
       {
@@ -2573,7 +2574,8 @@ namespace PasswordDB
 
       try
       {
-        iDPI = (int)Graphics.FromHwnd(IntPtr.Zero).DpiX;
+        using (Graphics tGraphics = Graphics.FromHwnd(IntPtr.Zero))
+          iDPI = (int)tGraphics.DpiX;
       }
       catch (Exception) // exception handling for all unexpected and fatal exceptions
       {
