@@ -178,7 +178,7 @@ namespace PasswordDB
     public LoadResult LoadTree(string sFileName, string sPassword)
     {
       byte[] baFileData = null;
-      Encoding encGetString = Encoding.GetEncoding(GetCharset());
+      Encoding tEncoding = Encoding.GetEncoding(GetCharset());
       string sData;
 
       // read file
@@ -199,7 +199,7 @@ namespace PasswordDB
         // ok, there is some data from the file - load it into the list
         if (!LoadFromStream(baFileData))
         {
-          sData = encGetString.GetString(baFileData);
+          sData = tEncoding.GetString(baFileData);
           // correct charset?
           if (false == LoadFromString(sData))
             return LoadResult.WrongPassword;
@@ -278,7 +278,7 @@ namespace PasswordDB
     public LoadResult DetachTreeFromFile(string sFileName, string sPassword)
     {
       ClassBlowfish b;
-      Encoding encGetString = Encoding.GetEncoding(GetCharset());
+      Encoding tEncoding = Encoding.GetEncoding(GetCharset());
 
       // read file
       if (!File.Exists(sFileName))
@@ -302,7 +302,7 @@ namespace PasswordDB
         byte[] baCheck = new byte[TREE_ATTACHMENTADDED.Length];
         Array.Copy(baBuffer, baBuffer.Length - TREE_ATTACHMENTADDED.Length,
           baCheck, 0, TREE_ATTACHMENTADDED.Length);
-        s = encGetString.GetString(baCheck);
+        s = tEncoding.GetString(baCheck);
         if (s.IndexOf(TREE_ATTACHMENTADDED) == -1)
         {
           return LoadResult.Failed;
@@ -343,7 +343,7 @@ namespace PasswordDB
         // ok, there is some data from the file - load it into the list
         if (!LoadFromStream(baCheck))
         {
-          s = encGetString.GetString(baCheck);
+          s = tEncoding.GetString(baCheck);
           // correct charset?
           if (false == LoadFromString(s))
             return LoadResult.WrongPassword;
@@ -363,7 +363,7 @@ namespace PasswordDB
     /// </summary>
     public bool SaveTree(string sFileName, string sPassword)
     {
-      Encoding encGetString = Encoding.GetEncoding(GetCharset());
+      Encoding tEncoding = Encoding.GetEncoding(GetCharset());
       byte[] baBuffer = null;
       bool bSuccess = false;
 
@@ -376,7 +376,7 @@ namespace PasswordDB
         if (m_bBinarySaving)
           baBuffer = SaveToStream();
         else
-          baBuffer = encGetString.GetBytes(SaveToString());
+          baBuffer = tEncoding.GetBytes(SaveToString());
         bSuccess = b.EncodeStreamToFile(baBuffer, sFileName, sPassword);
       }
       catch (Exception) // exception handling for all unexpected and fatal exceptions
@@ -396,8 +396,8 @@ namespace PasswordDB
     public bool AttachTreeToFile(string sSourceFile, string sDestFile, string sPassword)
     {
       ClassBlowfish b = new ClassBlowfish();
-      List<byte> sbContainer = new List<byte>();
-      Encoding encGetString = Encoding.GetEncoding(GetCharset());
+      List<byte> lContainer = new List<byte>();
+      Encoding tEncoding = Encoding.GetEncoding(GetCharset());
       int iIndex;
       int iLength;
       byte[] baBuffer;
@@ -415,13 +415,13 @@ namespace PasswordDB
         // The carrier length becomes the offset of the length field, which DetachTreeFromFile
         // reads back.
         iIndex = baBuffer.Length;
-        sbContainer.AddRange(baBuffer);
+        lContainer.AddRange(baBuffer);
 
         // now get the users buffer
         if (m_bBinarySaving)
           baBuffer = SaveToStream();
         else
-          baBuffer = encGetString.GetBytes(SaveToString());
+          baBuffer = tEncoding.GetBytes(SaveToString());
         // The safe must be encrypted before its length is taken, because the stored length is that
         // of the encrypted block.
         baBuffer = b.EncodeStreamToByteArray(baBuffer, sPassword);
@@ -432,20 +432,20 @@ namespace PasswordDB
         baLength[1] = ((byte)(iLength & 0xFF)); iLength >>= 8;
         baLength[2] = ((byte)(iLength & 0xFF)); iLength >>= 8;
         baLength[3] = ((byte)iLength);
-        sbContainer.AddRange(baLength);
+        lContainer.AddRange(baLength);
         // users buffer
-        sbContainer.AddRange(baBuffer);
+        lContainer.AddRange(baBuffer);
         // location of embedded safe
         baLength[0] = ((byte)(iIndex & 0xFF)); iIndex >>= 8;
         baLength[1] = ((byte)(iIndex & 0xFF)); iIndex >>= 8;
         baLength[2] = ((byte)(iIndex & 0xFF)); iIndex >>= 8;
         baLength[3] = ((byte)iIndex);
-        sbContainer.AddRange(baLength);
+        lContainer.AddRange(baLength);
         // insert identification
-        baBuffer = encGetString.GetBytes(TREE_ATTACHMENTADDED);
-        sbContainer.AddRange(baBuffer);
+        baBuffer = tEncoding.GetBytes(TREE_ATTACHMENTADDED);
+        lContainer.AddRange(baBuffer);
 
-        File.WriteAllBytes(sDestFile, sbContainer.ToArray());
+        File.WriteAllBytes(sDestFile, lContainer.ToArray());
       }
       catch (Exception) // exception handling for all unexpected and fatal exceptions
       {
@@ -1735,17 +1735,17 @@ namespace PasswordDB
     public bool AddTable(string sFolder, bool bDoSort)
     {
       int iImageIndex;
-      ClassTable xht = new ClassTable(GetCharset());
+      ClassTable tTable = new ClassTable(GetCharset());
 
       if (CheckDoubleName(sFolder))
         return false;
 
-      xht.InitTable(2, SPECIAL_ROWS + TREE_COLUMN_COUNT);
-      xht.SetValue(0, SPECIAL_ROWS_COLUMNS, 2);
-      xht.SetValue(0, SPECIAL_ROWS_ROWS, TREE_COLUMN_COUNT);
-      xht.SetValue(0, SPECIAL_ROWS_WIDTH, 80);
+      tTable.InitTable(2, SPECIAL_ROWS + TREE_COLUMN_COUNT);
+      tTable.SetValue(0, SPECIAL_ROWS_COLUMNS, 2);
+      tTable.SetValue(0, SPECIAL_ROWS_ROWS, TREE_COLUMN_COUNT);
+      tTable.SetValue(0, SPECIAL_ROWS_WIDTH, 80);
       AddRows(1); // add one empty row
-      byte[] baSubData = xht.SaveToStream();
+      byte[] baSubData = tTable.SaveToStream();
       if (baSubData == null)
         return false;
       SetValueAsByteArray(TREE_INDEX_DATA, GetRows() - 1, baSubData);
@@ -1790,17 +1790,17 @@ namespace PasswordDB
     /// </summary>
     public ClassTable GetTable(int iIndex)
     {
-      ClassTable xht = new ClassTable(GetCharset());
+      ClassTable tTable = new ClassTable(GetCharset());
       Encoding e = Encoding.GetEncoding(GetCharset());
 
       byte[] baData = GetValueAsByteArray(TREE_INDEX_DATA, iIndex);
       if (baData != null)
       {
-        if (!xht.LoadFromStream(baData))
-          xht.LoadFromString(e.GetString(baData));
+        if (!tTable.LoadFromStream(baData))
+          tTable.LoadFromString(e.GetString(baData));
       }
 
-      return xht;
+      return tTable;
     } // public ClassTable GetTable(int iIndex)
 
     /// <summary>
@@ -1810,7 +1810,7 @@ namespace PasswordDB
     /// </summary>
     public bool GetTableToListView(int iIndex, ref ListView tListView)
     {
-      ClassTable xht = GetTable(iIndex);
+      ClassTable tTable = GetTable(iIndex);
 
       tListView.Columns.Clear();
 
@@ -1818,29 +1818,29 @@ namespace PasswordDB
       tListView.Items.Clear();
       tListView.BeginUpdate();
       int iCols;
-      int.TryParse(xht.GetValue(0, SPECIAL_ROWS_COLUMNS), out iCols);
+      int.TryParse(tTable.GetValue(0, SPECIAL_ROWS_COLUMNS), out iCols);
       int iRows;
-      int.TryParse(xht.GetValue(0, SPECIAL_ROWS_ROWS), out iRows);
+      int.TryParse(tTable.GetValue(0, SPECIAL_ROWS_ROWS), out iRows);
       int iWidth;
-      int.TryParse(xht.GetValue(0, SPECIAL_ROWS_WIDTH), out iWidth);
+      int.TryParse(tTable.GetValue(0, SPECIAL_ROWS_WIDTH), out iWidth);
       if (iWidth <= 0)
         iWidth = SPECIAL_ROWS_WIDTH_DEF;
       // Stored widths are at 96 DPI and are scaled up for the current display.
       iWidth = CalcDPIValue(iWidth);
       for (int j = 0; j < iCols; j++)
       {
-        tListView.Columns.Add(xht.GetValue(j, SPECIAL_ROWS));
+        tListView.Columns.Add(tTable.GetValue(j, SPECIAL_ROWS));
         tListView.Columns[j].Width = iWidth;
       }
       // how many rows should be added
       ListViewItem item;
       for (int j = SPECIAL_ROWS + 1; j < iRows + SPECIAL_ROWS; j++)
       {
-        item = tListView.Items.Add(xht.GetValue(0, j));
+        item = tListView.Items.Add(tTable.GetValue(0, j));
         // go through every column
         for (int i = 1; i < iCols; i++)
         {
-          item.SubItems.Add(xht.GetValue(i, j));
+          item.SubItems.Add(tTable.GetValue(i, j));
         }
         item.Tag = j;
       }
@@ -2049,14 +2049,14 @@ namespace PasswordDB
     public void UpdateTreeNodeIndices()
     {
       // get the list of nodes and assign new indices
-      List<TreeNode> tlRecTables = GetAllNodes();
+      List<TreeNode> tlNodes = GetAllNodes();
       ClassTreeData tNodeData;
       // remember that we are dealing with the complete tree
-      for (int i = 0; i < tlRecTables.Count; i++)
+      for (int i = 0; i < tlNodes.Count; i++)
       {
-        tNodeData = (ClassTreeData)tlRecTables[i].Tag;
+        tNodeData = (ClassTreeData)tlNodes[i].Tag;
         tNodeData.RowIndex = GetIndexFromFolder(tNodeData.Folder);
-      } // for (int i = 0; i < tlRecTables.Count; i++)
+      } // for (int i = 0; i < tlNodes.Count; i++)
     } // public void UpdateTreeNodeIndices()
     #endregion // --- others ---
     #region --- clipboard ---
@@ -2180,7 +2180,7 @@ namespace PasswordDB
       string sRoot = "";
       string sOldPath = "";
       string sNewPath = "";
-      string sFutureCheck;
+      string sPastedPath;
       bool bTakeRoot = true;
       bool bFirstLineOfEntries = false;
 
@@ -2271,7 +2271,7 @@ namespace PasswordDB
               }
             }
 
-            sFutureCheck = sEntryName;
+            sPastedPath = sEntryName;
             // ensure folder is unique
             sEntryName = GetUniqueName(sEntryName);
             // Only the first pasted path decides a rename. sOldPath and sNewPath then rewrite the
@@ -2279,10 +2279,10 @@ namespace PasswordDB
             if (bTakeRoot)
             {
               bTakeRoot = false;
-              if (sEntryName != sFutureCheck)
+              if (sEntryName != sPastedPath)
               {
                 sNewPath = sEntryName;
-                sOldPath = sFutureCheck;
+                sOldPath = sPastedPath;
               }
             }
             // remove any trailing folder markers
@@ -2301,32 +2301,32 @@ namespace PasswordDB
     /// </summary>
     public List<TreeNode> GetAllNodes()
     {
-      List<TreeNode> tlRecTables = new List<TreeNode>();
+      List<TreeNode> tlNodes = new List<TreeNode>();
 
       if (m_tTreeView != null)
       {
         foreach (TreeNode tNode in m_tTreeView.Nodes)
         {
-          tlRecTables.AddRange(GetAllNodes(tNode));
+          tlNodes.AddRange(GetAllNodes(tNode));
         } // foreach (TreeNode tNode in m_tTreeView.Nodes)
       }
-      return tlRecTables;
+      return tlNodes;
     } // public List<TreeNode> GetAllNodes()
 
     public List<TreeNode> GetAllNodes(TreeNode tNode)
     {
-      List<TreeNode> tlRecTables = new List<TreeNode>();
+      List<TreeNode> tlNodes = new List<TreeNode>();
 
       if (tNode != null)
       {
         // Add this node and its children.
-        tlRecTables.Add(tNode);
+        tlNodes.Add(tNode);
         foreach (TreeNode subFolder in tNode.Nodes)
         {
-          tlRecTables.AddRange(GetAllNodes(subFolder));
+          tlNodes.AddRange(GetAllNodes(subFolder));
         } // foreach (TreeNode subFolder in tNode.Nodes)
       }
-      return tlRecTables;
+      return tlNodes;
     } // public List<TreeNode> GetAllNodes(TreeNode tNode)
 
     public void SelectNodeInTreeView(TreeNode tNode)
@@ -2377,7 +2377,7 @@ namespace PasswordDB
     private TreeNode AddEntryToTreeView(string sEntryName, bool bSubEntry)
     {
       ClassTreeData tNodeData = new ClassTreeData(); // create a new node data
-      TreeNode tAddedNode, tmptNode;
+      TreeNode tAddedNode, tNewNode;
       bool bFolderSelected = false;
 
       // now add the node
@@ -2389,16 +2389,16 @@ namespace PasswordDB
           bFolderSelected = true;
       }
       if (bFolderSelected && bSubEntry != false)
-        tmptNode = tAddedNode.Nodes.Add(sEntryName);
+        tNewNode = tAddedNode.Nodes.Add(sEntryName);
       else if (tAddedNode == null || m_tTreeView.SelectedNode.Parent == null)
-        tmptNode = m_tTreeView.Nodes.Add(sEntryName);
+        tNewNode = m_tTreeView.Nodes.Add(sEntryName);
       else
       {
         tAddedNode = m_tTreeView.SelectedNode.Parent;
-        tmptNode = tAddedNode.Nodes.Add(sEntryName);
+        tNewNode = tAddedNode.Nodes.Add(sEntryName);
       }
-      m_tTreeView.SelectedNode = tmptNode;
-      return tmptNode;
+      m_tTreeView.SelectedNode = tNewNode;
+      return tNewNode;
     } // private TreeNode AddEntryToTreeView(string sEntryName, bool bSubEntry)
 
     /// <summary>
