@@ -186,9 +186,6 @@ namespace PasswordDB
         return LoadResult.Failed;
       try
       {
-        FileInfo fiFileInfo = new FileInfo(sFileName);
-        long lFileSize = fiFileInfo.Length;
-
         ClassBlowfish b = new ClassBlowfish();
         b.SetEncodingCharSet(GetCharset());
         // A false result here means decryption or reading failed, which is not the same as a wrong
@@ -1479,8 +1476,7 @@ namespace PasswordDB
           sbEntry.Append(GetUser(iIndex) + TREE_LINEFEED);
           break;
         case TREE_ICONINDEX_TABLE:
-          ClassTable clTable = new ClassTable(GetCharset());
-          clTable = GetTable(iIndex);
+          ClassTable clTable = GetTable(iIndex);
           for (int j = SPECIAL_ROWS; j < clTable.GetRows(); j++)
           {
             for (int k = 0; k < clTable.GetColumns(); k++)
@@ -1553,8 +1549,7 @@ namespace PasswordDB
             "\">\r\n" + sName + "</font>\r\n  </td>\r\n </tr>\r\n");
           break;
         case TREE_ICONINDEX_TABLE:
-          ClassTable clTable = new ClassTable(GetCharset());
-          clTable = GetTable(iIndex);
+          ClassTable clTable = GetTable(iIndex);
           sbEntry.Append("  <tr>\r\n   <td>\r\n<table border=\"1\">\r\n");
           for (int j = SPECIAL_ROWS; j < clTable.GetRows(); j++)
           {
@@ -1894,7 +1889,7 @@ namespace PasswordDB
     /// </summary>
     public bool ConvertAllTableCharsets(string sDestCharset)
     {
-      ClassTable tTable = new ClassTable(sDestCharset);
+      ClassTable tTable;
       bool bConverted = false;
 
       for (int i = 0; i < GetRows(); i++)
@@ -2193,7 +2188,6 @@ namespace PasswordDB
         tNodeData = (ClassTreeData)m_tTreeView.SelectedNode.Tag;
         if (tNodeData.ImageIndex == TREE_ICONINDEX_FOLDER)
         {
-          sRoot = tNodeData.Folder;
           sRoot = FolderAddSeparator(tNodeData.Folder);
         }
         else
@@ -2376,7 +2370,6 @@ namespace PasswordDB
     /// </summary>
     private TreeNode AddEntryToTreeView(string sEntryName, bool bSubEntry)
     {
-      ClassTreeData tNodeData = new ClassTreeData(); // create a new node data
       TreeNode tAddedNode, tNewNode;
       bool bFolderSelected = false;
 
