@@ -80,38 +80,38 @@ namespace PasswordDB
             // earlier entry.
             InitData();
             InitEntry(sName);
-            ImageIndex = 3;
-            SelectedImageIndex = 3;
+            ImageIndex = ClassTree.TREE_ICONINDEX_KEY;
+            SelectedImageIndex = ClassTree.TREE_ICONINDEX_KEY;
         }
         public void InitAsSimpleEntry(string sName)
         {
             InitData();
             InitEntry(sName);
-            ImageIndex = 2;
-            SelectedImageIndex = 2;
+            ImageIndex = ClassTree.TREE_ICONINDEX_ENTRY;
+            SelectedImageIndex = ClassTree.TREE_ICONINDEX_ENTRY;
         }
         public void InitAsFolderEntry(string sName)
         {
             InitData();
             InitEntry(sName);
-            ImageIndex = 0;
+            ImageIndex = ClassTree.TREE_ICONINDEX_FOLDER;
             // Folders use a different image when selected; every other kind uses one image for
             // both states.
-            SelectedImageIndex = 1;
+            SelectedImageIndex = ClassTree.TREE_ICONINDEX_FOLDER_SELECTED;
         }
         public void InitAsFileEntry(string sName)
         {
             InitData();
             InitEntry(sName);
-            ImageIndex = 4;
-            SelectedImageIndex = 4;
+            ImageIndex = ClassTree.TREE_ICONINDEX_FILE;
+            SelectedImageIndex = ClassTree.TREE_ICONINDEX_FILE;
         }
         public void InitAsTableEntry(string sName)
         {
             InitData();
             InitEntry(sName);
-            ImageIndex = 5;
-            SelectedImageIndex = 5;
+            ImageIndex = ClassTree.TREE_ICONINDEX_TABLE;
+            SelectedImageIndex = ClassTree.TREE_ICONINDEX_TABLE;
         }
         /// <summary>
         /// Entry kind is never stored separately; it is read back from ImageIndex, so the Init
@@ -119,15 +119,15 @@ namespace PasswordDB
         /// </summary>
         public bool IsFileEntry()
         {
-            return ImageIndex == 4;
+            return ImageIndex == ClassTree.TREE_ICONINDEX_FILE;
         }
         public bool IsKeyEntry()
         {
-            return ImageIndex == 3;
+            return ImageIndex == ClassTree.TREE_ICONINDEX_KEY;
         }
         public bool IsTableEntry()
         {
-            return ImageIndex == 5;
+            return ImageIndex == ClassTree.TREE_ICONINDEX_TABLE;
         }
         /// <summary>
         /// Covers folders (0) and simple entries (2). A folder selected with image 1 still reports
@@ -135,7 +135,7 @@ namespace PasswordDB
         /// </summary>
         public bool IsNormalEntry()
         {
-            return (ImageIndex == 0 || ImageIndex == 2);
+            return (ImageIndex == ClassTree.TREE_ICONINDEX_FOLDER || ImageIndex == ClassTree.TREE_ICONINDEX_ENTRY);
         }
     }
 }
