@@ -136,7 +136,7 @@ namespace PasswordDB {
             CldColor.Color = tPanel.BackColor;
 
             // assign an complete array of colors
-            m_tOptions.m_tFormColors.SetColorDialogCustomColors(CldColor, 16);
+            m_tOptions.m_tFormColors.SetColorDialogCustomColors(CldColor, ClassFormColors.CUSTOM_COLOR_COUNT);
 
             // On OK all seven colours are read back from the panels, not just the clicked one.
             // That keeps the temporary scheme equal to what StoreOptions will save.
@@ -157,7 +157,7 @@ namespace PasswordDB {
                 m_tTempFormColors.AssignColorsToForm(this);
 
                 // retrieve an complete array of colors
-                m_tOptions.m_tFormColors.GetColorDialogCustomColors(CldColor, 16);
+                m_tOptions.m_tFormColors.GetColorDialogCustomColors(CldColor, ClassFormColors.CUSTOM_COLOR_COUNT);
             };
         }
 
