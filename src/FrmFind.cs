@@ -93,7 +93,7 @@ namespace PasswordDB
             this.Top = tForm.Top + ( tForm.Height - this.Height ) / 2;
         }
 
-        private void FrmFindEntry_FormClosing( object sender, FormClosingEventArgs e )
+        private void FrmFind_FormClosing( object sender, FormClosingEventArgs e )
         {
             int iBufferIndex;
 
@@ -607,7 +607,7 @@ namespace PasswordDB
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Find entry";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler( this.FrmFindEntry_FormClosing );
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler( this.FrmFind_FormClosing );
             this.PnlBackground.ResumeLayout( false );
             this.PnlBackground.PerformLayout();
             this.ResumeLayout( false );

@@ -362,7 +362,7 @@ namespace PasswordDB {
             this.PnlColorPanel.Name = "PnlColorPanel";
             this.PnlColorPanel.Size = new System.Drawing.Size(38, 24);
             this.PnlColorPanel.TabIndex = 15;
-            this.PnlColorPanel.Click += new System.EventHandler(this.PnlColorEditFont_Click);
+            this.PnlColorPanel.Click += new System.EventHandler(this.PnlColor_Click);
             // 
             // PnlColorForm
             // 
@@ -373,7 +373,7 @@ namespace PasswordDB {
             this.PnlColorForm.Name = "PnlColorForm";
             this.PnlColorForm.Size = new System.Drawing.Size(38, 24);
             this.PnlColorForm.TabIndex = 14;
-            this.PnlColorForm.Click += new System.EventHandler(this.PnlColorEditFont_Click);
+            this.PnlColorForm.Click += new System.EventHandler(this.PnlColor_Click);
             // 
             // PnlColorControlFont
             // 
@@ -384,7 +384,7 @@ namespace PasswordDB {
             this.PnlColorControlFont.Name = "PnlColorControlFont";
             this.PnlColorControlFont.Size = new System.Drawing.Size(38, 24);
             this.PnlColorControlFont.TabIndex = 13;
-            this.PnlColorControlFont.Click += new System.EventHandler(this.PnlColorEditFont_Click);
+            this.PnlColorControlFont.Click += new System.EventHandler(this.PnlColor_Click);
             // 
             // PnlColorButton
             // 
@@ -395,7 +395,7 @@ namespace PasswordDB {
             this.PnlColorButton.Name = "PnlColorButton";
             this.PnlColorButton.Size = new System.Drawing.Size(38, 24);
             this.PnlColorButton.TabIndex = 12;
-            this.PnlColorButton.Click += new System.EventHandler(this.PnlColorEditFont_Click);
+            this.PnlColorButton.Click += new System.EventHandler(this.PnlColor_Click);
             // 
             // PnlColorButtonFont
             // 
@@ -406,7 +406,7 @@ namespace PasswordDB {
             this.PnlColorButtonFont.Name = "PnlColorButtonFont";
             this.PnlColorButtonFont.Size = new System.Drawing.Size(38, 24);
             this.PnlColorButtonFont.TabIndex = 11;
-            this.PnlColorButtonFont.Click += new System.EventHandler(this.PnlColorEditFont_Click);
+            this.PnlColorButtonFont.Click += new System.EventHandler(this.PnlColor_Click);
             // 
             // BtnColorsReset
             // 
@@ -426,7 +426,7 @@ namespace PasswordDB {
             this.PnlColorEdit.Name = "PnlColorEdit";
             this.PnlColorEdit.Size = new System.Drawing.Size(38, 24);
             this.PnlColorEdit.TabIndex = 10;
-            this.PnlColorEdit.Click += new System.EventHandler(this.PnlColorEditFont_Click);
+            this.PnlColorEdit.Click += new System.EventHandler(this.PnlColor_Click);
             // 
             // PnlColorEditFont
             // 
@@ -437,7 +437,7 @@ namespace PasswordDB {
             this.PnlColorEditFont.Name = "PnlColorEditFont";
             this.PnlColorEditFont.Size = new System.Drawing.Size(38, 24);
             this.PnlColorEditFont.TabIndex = 9;
-            this.PnlColorEditFont.Click += new System.EventHandler(this.PnlColorEditFont_Click);
+            this.PnlColorEditFont.Click += new System.EventHandler(this.PnlColor_Click);
             // 
             // LblColors
             // 

@@ -128,7 +128,7 @@ namespace PasswordDB {
         }
 
         // select color (sender:Panel)
-        private void PnlColorEditFont_Click(object sender, EventArgs e) {
+        private void PnlColor_Click(object sender, EventArgs e) {
             // get sender
             Panel tPanel = (Panel)sender;
             // This one handler serves all seven swatch panels, so the sender decides which colour
