@@ -191,11 +191,8 @@ namespace PasswordDB
             StringComparison eStringComparison;
             int iNodeIndex;
 
-            tTable = new ClassTable( m_tOptions.GetCharsetEncodingName( m_tOptions.m_sCharset ) );
             aNodeList = m_tTreeData.GetAllNodes();
             sText = "";
-
-            iNodeIndex = m_tFindData.NodeIndex;
 
             // The previous hit is cleared before the scan, so a miss leaves no stale node for
             // highlighting.
