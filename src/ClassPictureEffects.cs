@@ -196,7 +196,7 @@ namespace PasswordDB
                 System.Drawing.Drawing2D.Matrix tMatrix = new System.Drawing.Drawing2D.Matrix();
                 // Rotation is about the centre of the new bitmap, so a picture drawn centred there
                 // turns in place and stays inside the enlarged canvas.
-                tMatrix.RotateAt(fAngle, new PointF((float)(iStretchWidth / 2.0f), (float)(iStretchHeight / 2.0f)));
+                tMatrix.RotateAt(fAngle, new PointF(iStretchWidth / 2.0f, iStretchHeight / 2.0f));
 
                 //Trasladar (y rotar) la imagen a un bitmap nuevo del tamaño necesario para que quepa la imagen rotada:
                 using (Graphics tGraphics = Graphics.FromImage(tBitmap))
