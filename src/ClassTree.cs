@@ -2096,7 +2096,7 @@ namespace PasswordDB
           for (int col = 0; col < GetColumns(); col++)
           {
             s = GetValue(col, i);
-            if (col == 0)
+            if (col == TREE_INDEX_FOLDER)
             {
               if (sRoot != "")
               {
@@ -2107,7 +2107,7 @@ namespace PasswordDB
             }
             // Columns 1 to 3 (user, password and comment) may contain line breaks. These are
             // normalized and then escaped, so they do not split the row.
-            if (col == 1 || col == 2 || col == 3)
+            if (col == TREE_INDEX_USER || col == TREE_INDEX_PASS || col == TREE_INDEX_COMMENT)
             {
               s = CorrectLineFeeds(s);
               s = s.Replace(TREE_LINEFEED, TREE_CLIPBOARD_LINEFEED);
